@@ -1,0 +1,10 @@
+namespace usb_hid
+{
+    class InternetSpeed
+    {
+        public InternetSpeed()
+        {
+
+        }
+    }
+}
