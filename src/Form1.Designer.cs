@@ -531,6 +531,7 @@ namespace usb_hid
             this.button4.TabIndex = 79;
             this.button4.Text = "测试模式";
             this.button4.UseVisualStyleBackColor = true;
+            this.button4.Click += new System.EventHandler(this.button4_Click);
             // 
             // button6
             // 
@@ -569,6 +570,7 @@ namespace usb_hid
             this.MiniRotation.Name = "MiniRotation";
             this.MiniRotation.Size = new System.Drawing.Size(112, 20);
             this.MiniRotation.TabIndex = 72;
+            this.MiniRotation.SelectedIndexChanged += new System.EventHandler(this.MiniRotation_SelectedIndexChanged);
             // 
             // LCD114Group
             // 

@@ -12,6 +12,7 @@ using System.Linq;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
 using System.Runtime.InteropServices;
+using usb_hid.Media;
 
 namespace usb_hid
 {
@@ -67,7 +68,8 @@ namespace usb_hid
         public static FontFamily RoboFont;
 
         public static string configPath = Application.StartupPath + "\\config\\";
-        public static string statusBarPath = Monitor.configPath + "statusbar\\";
+        // Built with the system's separator: GDI+ under Mono can't open a path with backslashes.
+        public static string statusBarPath = Path.Combine(Application.StartupPath, "config", "statusbar") + Path.DirectorySeparatorChar;
 
         public static AppConfig appConfig;
         public ThemeConfig TConfig;
@@ -174,13 +176,23 @@ namespace usb_hid
         /// Family order follows the order the fonts are added: index 0 is GeForce_Bold and index 1
         /// is Roboto_Regular_14.
         /// </summary>
+        // Kept for the life of the program: the families live in it, and drawing with them
+        // after it is collected crashes GDI+.
+        static PrivateFontCollection pfc;
         public static void LoadFont()
         {
-            PrivateFontCollection pfc = new PrivateFontCollection();
+            pfc = new PrivateFontCollection();
             pfc.AddMemoryFont(arrtoptr(Resource1.GeForce_Bold), Resource1.GeForce_Bold.Length);
             pfc.AddMemoryFont(arrtoptr(Resource1.Roboto_Regular_14), Resource1.Roboto_Regular_14.Length);
             MainFont = pfc.Families[0];
             RoboFont = pfc.Families[1];
+            // GDI+ under Mono draws no glyphs from a private collection, so there the same
+            // families are taken from the system's fonts.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                MainFont = new FontFamily(MainFont.Name);
+                RoboFont = new FontFamily(RoboFont.Name);
+            }
         }
 
         /// <summary>

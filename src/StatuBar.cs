@@ -4,9 +4,9 @@ using System.Linq;
 using System.Management;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using usb_hid.LCD;
+using static usb_hid.LCD;
 using usb_hid.Media;
-using usb_hid.Monitor;
+using static usb_hid.Monitor;
 
 namespace usb_hid
 {
