@@ -9,7 +9,7 @@
  * kind is temp, volt, fan, current, power, clock, usage or other for a device's readings (the
  * index the program asks for counts the readings of that kind on that device, from 0); devices
  * are numbered in the order they first appear. The device "-" holds the machine-wide values:
- * memory (total MB), vram (MB, one line per GPU in order), volume (0..100) and disk (drive
+ * memory (total MB), vram (KB, one line per GPU in order), volume (0..100) and disk (drive
  * temperatures, in order). Lines starting with # are ignored.
  */
 #include <stdio.h>
