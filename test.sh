@@ -3,6 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 bash build.sh
-export MONO_IOMAP=all LD_PRELOAD=$PWD/src/bin/Debug/net48/libptyshim.so
-xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
+# A temp folder of its own, so a copy of the program running here holds no lock the tests see.
+export MONO_IOMAP=all LD_PRELOAD=$PWD/src/bin/Debug/net48/libptyshim.so TMPDIR=$(mktemp -d)
+timeout 1200 xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" \
   tests/UsbMonitor.Tests/bin/Debug/net48/UsbMonitor.Tests.exe -noshadow
