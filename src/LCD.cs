@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using System.Threading.Tasks;
@@ -119,9 +120,17 @@ namespace usb_hid
                 throw new InvalidOperationException("LCD not open");
             byte[] frame = { FrameHead, (byte)cmd, (byte)(a >> 8), (byte)a, (byte)(b >> 8), (byte)b,
                 (byte)(c >> 8), (byte)c, (byte)(d >> 8), (byte)d };
-            cdc.SendData(frame);
-            if (data != null)
-                cdc.SendData(data);
+            try
+            {
+                cdc.SendData(frame);
+                if (data != null)
+                    cdc.SendData(data);
+            }
+            catch (TimeoutException e)
+            {
+                // A device that takes no data is gone, as when it is unplugged.
+                throw new IOException(e.Message, e);
+            }
             if (delay > 0)
                 Thread.Sleep(delay);
         }

@@ -40,7 +40,7 @@ namespace usb_hid.Tests
             PictureBox box = TestEnv.Find<PictureBox>(form, "previewImgBox");
             Size before = box.BackgroundImage.Size;
 
-            themes.SelectedIndex = 1 - themes.SelectedIndex;
+            TestEnv.OnUi(() => themes.SelectedIndex = 1 - themes.SelectedIndex);
 
             // One shipped theme is portrait, the other landscape.
             Assert.Equal(new Size(before.Height, before.Width), box.BackgroundImage.Size);

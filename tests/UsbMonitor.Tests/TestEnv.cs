@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -33,14 +37,109 @@ namespace usb_hid.Tests
             Environment.SetEnvironmentVariable("SERIAL_BY_ID_DIR", Path.Combine(Dir, "serial"));
             Monitor.configPath = Path.Combine(Dir, "config") + "/";
             Monitor.statusBarPath = Path.Combine(Dir, "config", "statusbar") + "/";
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => StopLcd();
         }
 
         /// <summary>
-        /// The main window, made once as the program makes it at start.
+        /// The main window, made once as the program makes it at start and run on a UI thread of
+        /// its own.
         /// </summary>
         public static Form1 MainForm
         {
-            get { return form ?? (form = new Form1()); }
+            get
+            {
+                if (form == null)
+                {
+                    var shown = new ManualResetEvent(false);
+                    var ui = new Thread(() =>
+                    {
+                        form = new Form1();
+                        form.Load += (s, e) => shown.Set();
+                        Application.Run(form);
+                    }) { IsBackground = true };
+                    ui.SetApartmentState(ApartmentState.STA);
+                    ui.Start();
+                    shown.WaitOne();
+                }
+                return form;
+            }
+        }
+
+        public static void OnUi(Action action)
+        {
+            MainForm.Invoke(action);
+        }
+
+        /// <summary>
+        /// Calls one of the main window's event handlers, as its control does, without waiting.
+        /// </summary>
+        public static void Handler(string name)
+        {
+            MainForm.BeginInvoke((Action)(() => typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(MainForm, new object[] { null, EventArgs.Empty })));
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds = 20)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(100))
+                if (condition())
+                    return true;
+            return condition();
+        }
+
+        /// <summary>
+        /// The text of the message box the program shows, which is then closed; null when none
+        /// shows within the time.
+        /// </summary>
+        public static string TakeMessage(int seconds = 20)
+        {
+            Form box = null;
+            WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null, seconds);
+            if (box == null)
+                return null;
+            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            box.BeginInvoke(new Action(box.Close));
+            WaitFor(() => !Application.OpenForms.Cast<Form>().Contains(box), 5);
+            return text;
+        }
+
+        static Process lcd;
+        public static string LcdLogFile = Path.Combine(Dir, "lcd.log");
+        public static string LcdPngFile = Path.Combine(Dir, "lcd.png");
+
+        /// <summary>
+        /// Starts the LCD emulator on a fresh log and picture.
+        /// </summary>
+        public static void StartLcd(string id = "USB35INCH")
+        {
+            StopLcd();
+            File.Delete(LcdLogFile);
+            File.Delete(LcdPngFile);
+            string serial = Path.Combine(Dir, "serial");
+            lcd = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" \"{1}\" --id {2} --png \"{3}\" --log \"{4}\"",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lcd_emulator.py"), serial, id, LcdPngFile, LcdLogFile)) { UseShellExecute = false });
+            WaitFor(() => LcdLog.StartsWith("ready"), 10);
+        }
+
+        public static void StopLcd()
+        {
+            if (lcd != null && !lcd.HasExited)
+            {
+                lcd.Kill();
+                lcd.WaitForExit();
+            }
+            if (Directory.Exists(Path.Combine(Dir, "serial")))
+                foreach (string link in Directory.GetFileSystemEntries(Path.Combine(Dir, "serial")))
+                    File.Delete(link);
+        }
+
+        public static string LcdLog
+        {
+            get { return File.Exists(LcdLogFile) ? File.ReadAllText(LcdLogFile) : ""; }
+        }
+
+        public static Bitmap LcdPicture()
+        {
+            return new Bitmap(new MemoryStream(File.ReadAllBytes(LcdPngFile)));
         }
 
         public static T Find<T>(Control form, string name) where T : Control
