@@ -298,6 +298,7 @@ namespace usb_hid
             this.button3.TabIndex = 78;
             this.button3.Text = "button3";
             this.button3.UseVisualStyleBackColor = true;
+            this.button3.Click += new System.EventHandler(this.button9_Click);
             // 
             // themeList
             // 

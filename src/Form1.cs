@@ -609,9 +609,9 @@ namespace usb_hid
                     m.AdaptSensorData();
                     DispLay114();
                     await Task.Delay(1000);
-                    // Checked after the delay, so a rotation picked mid-loop ends the loop within
-                    // about one cycle. The flag is cleared on the way out.
-                    if (rotateChange) { rotateChange = false; break; }
+                    // Checked after the delay, so a rotation picked mid-loop restarts the loop in the
+                    // new layout within about one cycle. The flag is cleared on the way out.
+                    if (rotateChange) { rotateChange = false; _ = Start_114(); break; }
                 }
                 backImg = null;
                 lockbitmap = null;
