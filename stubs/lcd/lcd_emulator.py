@@ -113,7 +113,7 @@ def main():
                 screen.mirror = a
             elif cmd == 103:
                 screen.px = bytearray(len(screen.px))
-            if cmd not in (IMAGE, IMAGE_2COLOR) or a + b == 0 and c * d > 1000:
+            if cmd != IMAGE or a + b == 0 and c * d > 1000:
                 log.write('%s %s %d %d %d %d\n' % (time.strftime('%H:%M:%S'), NAMES.get(cmd, 'command %d' % cmd), a, b, c, d))
             dirty = True
 

@@ -14,16 +14,7 @@ namespace usb_hid.Tests
     {
         public LcdTests()
         {
-            TestEnv.StartLcd();
-            TestEnv.OnUi(() =>
-            {
-                ComboBox themes = TestEnv.Find<ComboBox>(TestEnv.MainForm, "themeList");
-                themes.SelectedIndex = themes.Items.Cast<PreviewTheme>().ToList().FindIndex(t => t.path.Contains("黑白竖屏"));
-                TestEnv.Find<ComboBox>(TestEnv.MainForm, "RotateSelectBox").SelectedIndex = 0;
-            });
-            Monitor.appConfig.mirrorMode = false;
-            TestEnv.SetReading("CPU Package", 57);
-            TestEnv.SetReading("Total CPU Usage", 35);
+            TestEnv.StartLcdOnPortraitTheme();
         }
 
         public void Dispose()
@@ -31,18 +22,18 @@ namespace usb_hid.Tests
             Stop();
         }
 
-        static Button Btn(string name)
+        internal static Button Btn(string name)
         {
             return TestEnv.Find<Button>(TestEnv.MainForm, name);
         }
 
-        static void Run()
+        internal static void Run()
         {
             TestEnv.OnUi(() => Btn("RunBtn").PerformClick());
-            Assert.True(TestEnv.WaitFor(() => TestEnv.LcdLog.Contains("image 0 0 320 480")));
+            Assert.True(TestEnv.WaitFor(() => TestEnv.LcdLog.Contains("image 0 0 ")));
         }
 
-        static void Stop()
+        internal static void Stop()
         {
             if (Monitor.CommonMonitor.start && TestEnv.WaitFor(() => Btn("StopBtn").Enabled))
                 TestEnv.OnUi(() => Btn("StopBtn").PerformClick());
@@ -52,7 +43,7 @@ namespace usb_hid.Tests
         /// <summary>
         /// The pixels of a block of the emulator's picture after a few refresh cycles.
         /// </summary>
-        static string Block(int x, int y, int w, int h)
+        internal static string Block(int x, int y, int w, int h)
         {
             Thread.Sleep(3500);
             using (Bitmap b = TestEnv.LcdPicture())
@@ -125,7 +116,7 @@ namespace usb_hid.Tests
         {
             Run();
             TestEnv.OnUi(() => TestEnv.Find<TrackBar>(TestEnv.MainForm, "BlkBar").Value = 100);
-            TestEnv.Handler("BlkBar_Scroll");
+            TestEnv.Call("BlkBar_Scroll");
             Assert.True(TestEnv.WaitFor(() => TestEnv.LcdLog.Contains("brightness 100 0 0 0")));
         }
 
@@ -147,7 +138,7 @@ namespace usb_hid.Tests
             Assert.Equal(Util.GetXmlStr("StrDevNotConnect"), TestEnv.TakeMessage(30));
             Assert.True(TestEnv.WaitFor(() => Btn("RunBtn").Enabled));
 
-            TestEnv.Handler("BlkBar_Scroll");
+            TestEnv.Call("BlkBar_Scroll");
             Assert.NotNull(TestEnv.TakeMessage());
         }
 

@@ -71,11 +71,13 @@ namespace usb_hid.Tests
         }
 
         /// <summary>
-        /// Calls one of the main window's event handlers, as its control does, without waiting.
+        /// Calls one of the main window's own methods on its thread, without waiting; with no
+        /// arguments given, as an event handler.
         /// </summary>
-        public static void Handler(string name)
+        public static void Call(string name, params object[] args)
         {
-            MainForm.BeginInvoke((Action)(() => typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(MainForm, new object[] { null, EventArgs.Empty })));
+            MethodInfo method = typeof(Form1).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            MainForm.BeginInvoke((Action)(() => method.Invoke(MainForm, method.GetParameters().Length == 2 ? new object[] { null, EventArgs.Empty } : args)));
         }
 
         public static bool WaitFor(Func<bool> condition, int seconds = 20)
@@ -118,6 +120,23 @@ namespace usb_hid.Tests
             lcd = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" \"{1}\" --id {2} --png \"{3}\" --log \"{4}\"",
                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "lcd_emulator.py"), serial, id, LcdPngFile, LcdLogFile)) { UseShellExecute = false });
             WaitFor(() => LcdLog.StartsWith("ready"), 10);
+        }
+
+        /// <summary>
+        /// The emulator started, the portrait theme chosen, no flip or mirror, the readings back.
+        /// </summary>
+        public static void StartLcdOnPortraitTheme()
+        {
+            StartLcd();
+            OnUi(() =>
+            {
+                ComboBox themes = Find<ComboBox>(MainForm, "themeList");
+                themes.SelectedIndex = themes.Items.Cast<PreviewTheme>().ToList().FindIndex(t => t.path.Contains("黑白竖屏"));
+                Find<ComboBox>(MainForm, "RotateSelectBox").SelectedIndex = 0;
+            });
+            Monitor.appConfig.mirrorMode = false;
+            SetReading("CPU Package", 57);
+            SetReading("Total CPU Usage", 35);
         }
 
         public static void StopLcd()
