@@ -13,8 +13,9 @@ namespace usb_hid
     {
         public static string WeatherStr = "";
         private static string key = "&key=YOUR_QWEATHER_API_KEY&gzip=n";
-        private static string SearchCityUrl = "https://geoapi.qweather.com/v2/city/lookup?location=";
-        private static string GetWeatherUrl = "https://api.qweather.com/v7/weather/now?location=";
+        // The settings WEATHER_SEARCH_URL and WEATHER_NOW_URL point these elsewhere.
+        private static string SearchCityUrl = Util.Setting("WEATHER_SEARCH_URL", "https://geoapi.qweather.com/v2/city/lookup?location=");
+        private static string GetWeatherUrl = Util.Setting("WEATHER_NOW_URL", "https://api.qweather.com/v7/weather/now?location=");
 
         public static void FlashWeather()
         {

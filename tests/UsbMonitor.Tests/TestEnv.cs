@@ -37,7 +37,12 @@ namespace usb_hid.Tests
             Environment.SetEnvironmentVariable("SERIAL_BY_ID_DIR", Path.Combine(Dir, "serial"));
             Monitor.configPath = Path.Combine(Dir, "config") + "/";
             Monitor.statusBarPath = Path.Combine(Dir, "config", "statusbar") + "/";
-            AppDomain.CurrentDomain.DomainUnload += (s, e) => StopLcd();
+            string web = "http://127.0.0.1:" + WebPort;
+            Environment.SetEnvironmentVariable("WEATHER_SEARCH_URL", web + "/v2/city/lookup?location=");
+            Environment.SetEnvironmentVariable("WEATHER_NOW_URL", web + "/v7/weather/now?location=");
+            Environment.SetEnvironmentVariable("USBMONITOR_UPDATE_URL", web + "/update.txt");
+            StartWeb("1.0.0");
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => { StopLcd(); web_.Kill(); };
         }
 
         /// <summary>
@@ -159,6 +164,32 @@ namespace usb_hid.Tests
         public static Bitmap LcdPicture()
         {
             return new Bitmap(new MemoryStream(File.ReadAllBytes(LcdPngFile)));
+        }
+
+        static Process web_;
+        const int WebPort = 18765;
+
+        /// <summary>
+        /// (Re)starts the weather and update stand-in, offering this version as the latest.
+        /// </summary>
+        public static void StartWeb(string version)
+        {
+            if (web_ != null && !web_.HasExited)
+            {
+                web_.Kill();
+                web_.WaitForExit();
+            }
+            web_ = Process.Start(new ProcessStartInfo("python3", string.Format("\"{0}\" --port {1} --version {2}",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web_stub.py"), WebPort, version)) { UseShellExecute = false });
+            WaitFor(() => { try { new System.Net.WebClient().DownloadString("http://127.0.0.1:" + WebPort + "/update.txt"); return true; } catch { return false; } }, 10);
+        }
+
+        /// <summary>
+        /// Runs on the main window's thread without waiting, for actions that show a message box.
+        /// </summary>
+        public static void OnUiLater(Action action)
+        {
+            MainForm.BeginInvoke(action);
         }
 
         public static T Find<T>(Control form, string name) where T : Control
