@@ -35,7 +35,8 @@ namespace usb_hid.Tests
             Environment.SetEnvironmentVariable("SENSORS_FILE", SensorsFile);
             Environment.SetEnvironmentVariable("TASKS_DIR", Path.Combine(Dir, "tasks"));
             Environment.SetEnvironmentVariable("SERIAL_BY_ID_DIR", Path.Combine(Dir, "serial"));
-            Monitor.configPath = Path.Combine(Dir, "config") + "/";
+            // Written as the program writes it, for Mono's backslash mapping.
+            Monitor.configPath = Dir + "\\config\\";
             Monitor.statusBarPath = Path.Combine(Dir, "config", "statusbar") + "/";
             string web = "http://127.0.0.1:" + WebPort;
             Environment.SetEnvironmentVariable("WEATHER_SEARCH_URL", web + "/v2/city/lookup?location=");
