@@ -172,13 +172,14 @@ namespace usb_hid
             return Marshal.UnsafeAddrOfPinnedArrayElement(array, 0);
         }
 
+        // Kept for the life of the program: the families live in it, and drawing with them
+        // after it is collected crashes GDI+.
+        static PrivateFontCollection pfc;
+
         /// <summary>
         /// Family order follows the order the fonts are added: index 0 is GeForce_Bold and index 1
         /// is Roboto_Regular_14.
         /// </summary>
-        // Kept for the life of the program: the families live in it, and drawing with them
-        // after it is collected crashes GDI+.
-        static PrivateFontCollection pfc;
         public static void LoadFont()
         {
             pfc = new PrivateFontCollection();
