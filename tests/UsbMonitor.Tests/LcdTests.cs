@@ -51,6 +51,19 @@ namespace usb_hid.Tests
         }
 
         /// <summary>
+        /// The block shows something else when the reading changes from first to second, and the
+        /// same again when it goes back.
+        /// </summary>
+        internal static void AssertBlockFollows(string reading, double first, double second, int x, int y, int w, int h)
+        {
+            string atFirst = Block(x, y, w, h);
+            TestEnv.SetReading(reading, second);
+            Assert.NotEqual(atFirst, Block(x, y, w, h));
+            TestEnv.SetReading(reading, first);
+            Assert.Equal(atFirst, Block(x, y, w, h));
+        }
+
+        /// <summary>
         /// How many of the bar's columns, from its start, show the colour of its first column.
         /// </summary>
         static int BarLength(int x, int y, int len)
@@ -64,11 +77,7 @@ namespace usb_hid.Tests
         public void RunShowsLiveReadingsAndStopEndsIt()
         {
             Run();
-            string at57 = Block(20, 40, 44, 28);
-            TestEnv.SetReading("CPU Package", 63);
-            Assert.NotEqual(at57, Block(20, 40, 44, 28));
-            TestEnv.SetReading("CPU Package", 57);
-            Assert.Equal(at57, Block(20, 40, 44, 28));
+            AssertBlockFollows("CPU Package", 57, 63, 20, 40, 44, 28);
             Assert.Contains("brightness " + Monitor.appConfig.blkValue, TestEnv.LcdLog);
 
             Stop();
@@ -104,11 +113,7 @@ namespace usb_hid.Tests
         {
             TestEnv.SetReading("Total CPU Usage", 80);
             Run();
-            string at80 = Block(236, 36, 78, 78);
-            TestEnv.SetReading("Total CPU Usage", 20);
-            Assert.NotEqual(at80, Block(236, 36, 78, 78));
-            TestEnv.SetReading("Total CPU Usage", 80);
-            Assert.Equal(at80, Block(236, 36, 78, 78));
+            AssertBlockFollows("Total CPU Usage", 80, 20, 236, 36, 78, 78);
         }
 
         [Fact]
