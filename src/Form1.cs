@@ -775,7 +775,7 @@ namespace usb_hid
                     {
                         try
                         {
-                            PreviewTheme previewTheme = new PreviewTheme(s.Split(new char[] { '\\' }).Last().Replace(".data", ""), s);
+                            PreviewTheme previewTheme = new PreviewTheme(Path.GetFileNameWithoutExtension(s), s);
                             themeList.Items.Add(previewTheme);
                         }
                         catch (Exception e)
@@ -1680,7 +1680,7 @@ namespace usb_hid
                             try
                             {
                                 ThemeConfig t= ThemeConfig.ReadConfig(s);
-                                t.name= s.Split(new char[] { '\\' }).Last().Replace(".data", "");
+                                t.name= Path.GetFileNameWithoutExtension(s);
                                 Console.WriteLine("themename:"+t.name +"  themedev:"+t.deviceIndex+ "  themelanscape:" + t.isLanscape);
                                 if (t.name.Contains("黑白"))
                                     standTheme = t;
@@ -1706,7 +1706,7 @@ namespace usb_hid
                             try
                             {
                                 ThemeConfig standardTheme = ThemeConfig.ReadConfig(s);
-                                standardTheme.name = s.Split(new char[] { '\\' }).Last().Replace(".data", "");
+                                standardTheme.name = Path.GetFileNameWithoutExtension(s);
                                 if (standardTheme.archList==null)
                                 {
                                     standardTheme.archList = new List<ArchBar>();

@@ -27,7 +27,7 @@ namespace usb_hid.Tests
             ComboBox themes = TestEnv.Find<ComboBox>(form, "themeList");
             Bitmap preview = (Bitmap)TestEnv.Find<PictureBox>(form, "previewImgBox").BackgroundImage;
 
-            Assert.Equal(2, themes.Items.Count);
+            Assert.Equal(new[] { "蓝色横屏", "黑白竖屏" }, themes.Items.Cast<PreviewTheme>().Select(t => t.name).OrderBy(n => n, System.StringComparer.Ordinal));
             // The theme's background is plain; its text items are drawn white over it.
             Assert.True(LitPixels(preview) > 300);
         }
