@@ -1016,6 +1016,7 @@ namespace usb_hid
         public void SetBackImg(Bitmap bitmap)
         {
             TConfigCurrent.backImg = bitmap;
+            TConfigCurrent.needRereshArch = true;
             ShowVirtualOnScreen(TConfigCurrent.useOsdWithFontBack);
 
             if (m.Lcd != null) m.Lcd.Num_2_Dic.Clear();
@@ -1101,6 +1102,7 @@ namespace usb_hid
                 Monitor.SaveAppConfig();
 
                 TConfigCurrent.barFrontColor = colorDialog.Color;
+                TConfigCurrent.needRereshArch = true;
                 FrontBarColorShow.BackColor = colorDialog.Color;
             }
             else
@@ -1549,6 +1551,7 @@ namespace usb_hid
         {
             if(m!=null&m.Lcd!=null && m.Lcd.Num_2_Dic != null)
             m.Lcd.Num_2_Dic.Clear();
+            TConfigCurrent.needRereshArch = true;
             ShowVirtualOnScreen(EnableHBG.Checked);
         }
 

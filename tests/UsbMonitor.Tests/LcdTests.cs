@@ -109,11 +109,23 @@ namespace usb_hid.Tests
         }
 
         [Fact]
-        public void ArcsFollowTheirLoad()
+        public void ArcsFollowTheirLoadOverANewBackground()
         {
             TestEnv.SetReading("Total CPU Usage", 80);
             Run();
             AssertBlockFollows("Total CPU Usage", 80, 20, 236, 36, 78, 78);
+
+            Stop();
+            var green = new Bitmap(320, 480);
+            using (Graphics g = Graphics.FromImage(green))
+                g.Clear(Color.Green);
+            TestEnv.OnUi(() => TestEnv.MainForm.SetBackImg(green));
+            TestEnv.StartLcd();
+            Run();
+            Block(0, 0, 1, 1);
+            // The arc's frames are drawn again over the new background.
+            using (Bitmap b = TestEnv.LcdPicture())
+                Assert.Equal(b.GetPixel(2, 240), b.GetPixel(237, 37));
         }
 
         [Fact]
