@@ -4,7 +4,7 @@
 #   bash build.sh -p:Brand=2 -p:Test=true
 set -euo pipefail
 cd "$(dirname "$0")"
-missing=$(for p in mono-complete libgdiplus xvfb xauth gcc fonts-dejavu-core fonts-droid-fallback; do dpkg -s $p >/dev/null 2>&1 || echo $p; done)
+missing=$(for p in mono-complete libgdiplus xvfb xauth gcc fonts-dejavu-core fonts-agave fonts-droid-fallback; do dpkg -s $p >/dev/null 2>&1 || echo $p; done)
 command -v python3 >/dev/null || missing="$missing python3"
 if [ -n "$(echo $missing)" ]; then
   apt-get update -qq

@@ -236,6 +236,10 @@ namespace usb_hid
             int imgW = 90;
             int imgH = 35;
             int fontW = 52;
+            // GDI+ under Mono draws points at 96 dpi, not the picture's 72, so there the size is
+            // scaled to draw the glyph as large as on Windows.
+            if (Type.GetType("Mono.Runtime") != null)
+                width = width * 72 / 96;
 
             Bitmap b = BitmapHandle.Generate_McuImg(new Bitmap(Resource1.back), num, width, f.color, offsetX, offsetY, imgH, fontW, height, imgW, false, true, false);
             byte[] buffer = new byte[height * imgW / 8];
@@ -264,6 +268,8 @@ namespace usb_hid
             int imgW =66; //横向地址跨度
             int imgH = 25;
             int fontW = 38;
+            if (Type.GetType("Mono.Runtime") != null)
+                width = width * 72 / 96;
 
             Bitmap b = BitmapHandle.Generate_McuImg(new Bitmap(Resource1.back), num, width, f.color, offsetX, offsetY, imgH, fontW, height, imgW, false, true, false);
             byte[] buffer = new byte[height * imgW / 8];

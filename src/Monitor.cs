@@ -187,12 +187,15 @@ namespace usb_hid
             pfc.AddMemoryFont(arrtoptr(Resource1.Roboto_Regular_14), Resource1.Roboto_Regular_14.Length);
             MainFont = pfc.Families[0];
             RoboFont = pfc.Families[1];
-            // GDI+ under Mono draws no glyphs from a private collection, so there the same
-            // families are taken from the system's fonts.
+            // GDI+ under Mono draws no glyphs from a private collection and lists its families in
+            // no fixed order, so there the same families are taken from the system's fonts, the
+            // main one by its name in a collection of its own.
             if (Type.GetType("Mono.Runtime") != null)
             {
-                MainFont = new FontFamily(MainFont.Name);
-                RoboFont = new FontFamily(RoboFont.Name);
+                PrivateFontCollection main = new PrivateFontCollection();
+                main.AddMemoryFont(arrtoptr(Resource1.GeForce_Bold), Resource1.GeForce_Bold.Length);
+                MainFont = new FontFamily(main.Families[0].Name);
+                RoboFont = new FontFamily(pfc.Families.First(f => f.Name != MainFont.Name).Name);
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -26,9 +27,27 @@ namespace usb_hid.Tests
             Thread.Sleep(1500);
         }
 
+        /// <summary>
+        /// Each digit's 1-bit picture, as the 2.0" and 1.14" loops send it, is lit and keeps its
+        /// block's edges dark, so no glyph is cut off.
+        /// </summary>
+        static void AssertDigitsWhole(string method, int w, int h)
+        {
+            MethodInfo draw = typeof(Form1).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int d = 0; d <= 9; d++)
+            {
+                byte[] bits = null;
+                TestEnv.OnUi(() => bits = (byte[])draw.Invoke(TestEnv.MainForm, new object[] { d.ToString() }));
+                var lit = Enumerable.Range(0, w * h).Where(i => (bits[i / 8] & 1 << 7 - i % 8) != 0).ToList();
+                Assert.NotEmpty(lit);
+                Assert.DoesNotContain(lit, i => i % w == 0 || i % w == w - 1 || i / w == 0 || i / w == h - 1);
+            }
+        }
+
         [Fact]
         public void TwoInchBuildShowsTheCpuTemperatureAsTwoDigits()
         {
+            AssertDigitsWhole("GetNumData", 68, 90);
             Version.brand = 1;
             TestEnv.Call("Start_2_0");
             Assert.True(TestEnv.WaitFor(() => TestEnv.LcdLog.Contains("image 2 colour 130 190 68 90")));
@@ -40,6 +59,7 @@ namespace usb_hid.Tests
         [Fact]
         public void OneInchBuildFollowsTheRotationList()
         {
+            AssertDigitsWhole("GetNumDataVertical", 48, 66);
             Version.brand = 2;
             TestEnv.OnUi(() => TestEnv.Find<ComboBox>(TestEnv.MainForm, "MiniRotation").SelectedIndex = 2);
             TestEnv.Call("Start_114");
