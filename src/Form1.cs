@@ -1232,7 +1232,8 @@ namespace usb_hid
 
         private void notifyIcon1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            if (this.WindowState == FormWindowState.Minimized)
+            // Under Mono the window hidden on minimising reads Normal, so hidden counts too.
+            if (this.WindowState == FormWindowState.Minimized || !this.Visible)
             {
                 this.Visible = true;
                 this.WindowState = FormWindowState.Normal;
