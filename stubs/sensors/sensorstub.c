@@ -115,12 +115,15 @@ double HWi32_GetOther(int s, int i, char *d, int n, char *unit, int unitSize)
 int InitDiskTemp(void) { int n = 0; load(); while (find("-", "disk", n)) n++; return n; }
 int GetDiskTemp(int index) { return (int)system_value("disk", index); }
 
-/* The master volume, returned as the two 16-bit channel levels of the wave-out volume call. */
+/* The master volume, returned as the two 16-bit channel levels of the wave-out volume call; the
+ * level is rounded up, so that the caller's whole percentage is the file's. */
 int waveOutGetVolume(void *device, unsigned int *volume)
 {
     double v = system_value("volume", 0);
     if (v < 0) return 1;
-    unsigned int level = (unsigned int)(v * 0xFFFF / 100);
+    double exact = v * 0xFFFF / 100;
+    unsigned int level = (unsigned int)exact;
+    if (level < exact) level++;
     *volume = level | (level << 16);
     return 0;
 }

@@ -92,8 +92,11 @@ namespace usb_hid.Tests
             Assert.Equal(35, Monitor.CommonMonitor.CpuLoad);
             Assert.Equal(40, Monitor.CommonMonitor.Volume);
             TestEnv.SetReading("CPU Package", 63);
+            TestEnv.SetReading("Master", 75);
             Monitor.CommonMonitor.GetSensorData().Wait();
             Assert.Equal(63, Monitor.CommonMonitor.CpuTemp);
+            Assert.Equal(75, Monitor.CommonMonitor.Volume);
+            TestEnv.SetReading("Master", 40);
         }
     }
 }
