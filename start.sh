@@ -11,7 +11,8 @@ run=$PWD/run
 mkdir -p "$run/serial"
 export MONO_IOMAP=all SERIAL_BY_ID_DIR="$run/serial" TASKS_DIR="$run/tasks" SENSORS_FILE="$run/sensors.txt"
 [ -f "$SENSORS_FILE" ] || cp stubs/sensors/sensors.txt "$SENSORS_FILE"
-rm -f "$run"/serial/*
+# Links left by an emulator that was killed point nowhere; other copies' links stay.
+find "$run/serial" -xtype l -delete
 trap 'kill $(jobs -p) 2>/dev/null' EXIT
 web=http://127.0.0.1:${WEB_PORT:-8765}
 export WEATHER_SEARCH_URL="$web/v2/city/lookup?location=" WEATHER_NOW_URL="$web/v7/weather/now?location=" USBMONITOR_UPDATE_URL="$web/update.txt"

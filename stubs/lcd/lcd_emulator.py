@@ -2,15 +2,16 @@
 """Stand-in for the USB serial LCD: an emulator on a pseudo-terminal.
 
 It links the terminal into a folder (the serial-device folder that the WMI stand-in lists) under a
-name holding the device id, answers the connection query, applies every image frame to a frame
-buffer of the device's size and orientation, writes that buffer to a PNG after changes, and logs
-the other commands (brightness, on/off, black, reset, LED value...). Frames are those of
-src/LCD.cs: 0xA5, command, four 16-bit big-endian numbers, then pixel data for image commands
-(RGB565 low byte first, or 1 bit a pixel, most significant bit first, for the two-colour screens).
+name holding the device id and its process id (the link is removed when it ends), answers the
+connection query, applies every image frame to a frame buffer of the device's size and orientation,
+writes that buffer to a PNG after changes, and logs the other commands (brightness, on/off, black,
+reset, LED value...). Frames are those of src/LCD.cs: 0xA5, command, four 16-bit big-endian
+numbers, then pixel data for image commands (RGB565 low byte first, or 1 bit a pixel, most
+significant bit first, for the two-colour screens).
 
 usage: lcd_emulator.py FOLDER [--id USB35INCH] [--png lcd.png] [--log lcd.log]
 """
-import argparse, os, select, struct, sys, time, tty, zlib
+import argparse, os, select, signal, struct, sys, time, tty, zlib
 
 HEAD, QUERY, ROTATION, MIRROR, IMAGE, IMAGE_2COLOR = 0xA5, 120, 121, 122, 197, 198
 NAMES = {101: 'reset', 103: 'black', 108: 'off', 109: 'on', 110: 'brightness', 130: 'led value',
@@ -76,12 +77,20 @@ def main():
     master, slave = os.openpty()     # the slave stays open here, so closing the port ends nothing
     tty.setraw(slave)
     os.makedirs(args.folder, exist_ok=True)
-    link = os.path.join(args.folder, 'usb-1a86_%s_0001-if00' % args.id)
+    link = os.path.join(args.folder, 'usb-1a86_%s_%d-if00' % (args.id, os.getpid()))
     if os.path.lexists(link):
         os.remove(link)
     os.symlink(os.ttyname(slave), link)
     log = open(args.log, 'a', buffering=1)
     log.write('ready %s %s\n' % (link, os.ttyname(slave)))
+    signal.signal(signal.SIGTERM, lambda *_: sys.exit(0))
+    try:
+        serve(args, screen, master, log)
+    finally:
+        os.remove(link)
+
+
+def serve(args, screen, master, log):
     buf, dirty = bytearray(), False
     while True:
         if not select.select([master], [], [], 0.1)[0]:
