@@ -139,6 +139,11 @@ namespace usb_hid.Tests
                 try
                 {
                     Assert.True(TestEnv.WaitFor(() => TestEnv.LcdLog.Contains("image 0 0 "), 60));
+                    // The loop goes on from the theme's stored bar data and follows a reading.
+                    Thread.Sleep(3500);
+                    byte[] shown = File.ReadAllBytes(TestEnv.LcdPngFile);
+                    TestEnv.SetReading("CPU Package", 63);
+                    Assert.True(TestEnv.WaitFor(() => !File.ReadAllBytes(TestEnv.LcdPngFile).SequenceEqual(shown), 10));
                 }
                 finally
                 {
