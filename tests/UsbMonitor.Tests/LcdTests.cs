@@ -122,8 +122,8 @@ namespace usb_hid.Tests
             TestEnv.OnUi(() => TestEnv.MainForm.SetBackImg(green));
             TestEnv.StartLcd();
             Run();
-            Block(0, 0, 1, 1);
-            // The arc's frames are drawn again over the new background.
+            // After a few refresh cycles the arc's frames are drawn again over the new background.
+            Thread.Sleep(3500);
             using (Bitmap b = TestEnv.LcdPicture())
                 Assert.Equal(b.GetPixel(2, 240), b.GetPixel(237, 37));
         }
