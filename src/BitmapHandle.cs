@@ -85,6 +85,9 @@ namespace usb_hid
                     graph.DrawString(str, font, brush, x + offset_x, y + offset_y, format);
                 }
             }
+            font.Dispose();
+            brush.Dispose();
+            format.Dispose();
 
             if (!visual)
             {
@@ -115,6 +118,7 @@ namespace usb_hid
         public static byte[] GetArchPosOffset(Bitmap bitmap)
         {
             byte[] a = new byte[2] { 0, 0 };
+            bool found = false;
             for (int j = 0; j < bitmap.Height; j++)
             {
                 for (int i = 0; i < bitmap.Width; i++)
@@ -122,13 +126,14 @@ namespace usb_hid
 
                     Color col = bitmap.GetPixel(i, j);
 
-                    if (col.R != 255 && col.G != 255 && col.B != 255)
+                    if (col.R != 255 || col.G != 255 || col.B != 255)
                     {
                         a[1] = (byte)j;
+                        found = true;
                         break;
                     }
                 }
-                if (a[1] != 0)
+                if (found)
                 {
                     break;
                 }
@@ -138,7 +143,7 @@ namespace usb_hid
                 for (int j = 0; j < bitmap.Height; j++)
                 {
                     Color col = bitmap.GetPixel(i, j);
-                    if (col.R != 255 && col.G != 255 && col.B != 255)
+                    if (col.R != 255 || col.G != 255 || col.B != 255)
                     {
                         a[0] = (byte)i;
                         return a;
@@ -197,7 +202,7 @@ namespace usb_hid
                     p1name = p1color.Name;
                     int numOfSe;
                     numOfSe = Convert.ToInt32(Math.Pow(256, 3) / numOfSePscx);    //分区数
-                    int a = -1 * int.Parse(p1name, System.Globalization.NumberStyles.HexNumber);
+                    int a = 0x1000000 - (int.Parse(p1name, System.Globalization.NumberStyles.HexNumber) & 0xFFFFFF);
                     p1is = Convert.ToInt32(Math.Floor(Convert.ToDouble(a / numOfSe)));    //求当前颜色的坐标
                     p1perpscx[p1is, 0]++;
                 }
@@ -214,7 +219,7 @@ namespace usb_hid
                     p2name = p2color.Name;
                     int numOfSe;
                     numOfSe = Convert.ToInt32(Math.Pow(256, 3) / numOfSePscx);    //分区数
-                    int a = -1 * int.Parse(p2name, System.Globalization.NumberStyles.HexNumber);
+                    int a = 0x1000000 - (int.Parse(p2name, System.Globalization.NumberStyles.HexNumber) & 0xFFFFFF);
                     p2is = Convert.ToInt32(Math.Floor(Convert.ToDouble(a / numOfSe)));    //求当前颜色的坐标
                     p2perpscx[p2is, 0]++;
                 }
@@ -342,12 +347,14 @@ namespace usb_hid
         /// </summary>
         /// <param name="mainPic"></param>
         /// <param name="rate"></param>
-        public static void ModifyRoundPic(Bitmap mainPic, int rate = 30)
+        /// <returns>the rounded picture: mainPic itself, or a new 32-bit copy when mainPic is indexed</returns>
+        public static Bitmap ModifyRoundPic(Bitmap mainPic, int rate = 30)
         {
             mainPic = CreateRoundedCorner(mainPic, RoundRectanglePosition.TopLeft, rate);
             mainPic = CreateRoundedCorner(mainPic, RoundRectanglePosition.TopRight, rate);
             mainPic = CreateRoundedCorner(mainPic, RoundRectanglePosition.BottomLeft, rate);
             mainPic = CreateRoundedCorner(mainPic, RoundRectanglePosition.BottomRight, rate);
+            return mainPic;
         }
 
 
@@ -362,9 +369,9 @@ namespace usb_hid
         public static Bitmap CreateRoundedCorner(Bitmap image, RoundRectanglePosition roundCorner, int rate = 10)
         {
             System.Drawing.Rectangle rect = new Rectangle(0, 0, image.Width, image.Height);
-            GraphicsPath graPath = CreateRoundRectanglePath(rect, (image.Width / rate), roundCorner);
-            Brush whiteBrush = new SolidBrush(Color.White);
-
+            using (GraphicsPath graPath = CreateRoundRectanglePath(rect, (image.Width / rate), roundCorner))
+            using (Brush whiteBrush = new SolidBrush(Color.White))
+            using (Pen whitePen = new Pen(whiteBrush))
             if (IsPixelFormatIndexed(image.PixelFormat))
             {
                 Bitmap dest = new Bitmap(image.Width, image.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
@@ -375,7 +382,7 @@ namespace usb_hid
                     gra.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
 
                     gra.DrawImage(image, 0, 0);
-                    gra.DrawPath(new Pen(whiteBrush), graPath);
+                    gra.DrawPath(whitePen, graPath);
                     gra.FillPath(whiteBrush, graPath);
 
                     return dest;
@@ -389,7 +396,7 @@ namespace usb_hid
                     gra.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                     gra.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
 
-                    gra.DrawPath(new Pen(whiteBrush), graPath);
+                    gra.DrawPath(whitePen, graPath);
                     gra.FillPath(whiteBrush, graPath);
 
                     return image;
@@ -718,6 +725,11 @@ namespace usb_hid
                 }
             }
             similar = sum / picNum;
+            if (needResize)
+            {
+                tempPic1.Dispose();
+                tempPic2.Dispose();
+            }
             Console.WriteLine("相似度:" + similar.ToString());
             if (similar > minMaxSimiliarPercentage)
                 return true;

@@ -164,12 +164,12 @@ namespace usb_hid
 
 
         /// <summary>
-        /// Returns the address of element 0 without pinning the array, so the pointer holds only
-        /// while the array does not move.
+        /// Pins the array for the life of the program, as the font collections read from it, and
+        /// returns the address of element 0.
         /// </summary>
         private static IntPtr arrtoptr(byte[] array)
         {
-            return Marshal.UnsafeAddrOfPinnedArrayElement(array, 0);
+            return GCHandle.Alloc(array, GCHandleType.Pinned).AddrOfPinnedObject();
         }
 
         // Kept for the life of the program: the families live in it, and drawing with them
@@ -397,6 +397,9 @@ namespace usb_hid
                         SolidBrush brush = new SolidBrush(info.color);
                         Font f = new Font(MainFont, info.font.Size, System.Drawing.FontStyle.Bold);
                         g.DrawString(info.content, f, brush, new Rectangle(info.posX, info.posY, info.W, info.H), format);
+                        f.Dispose();
+                        brush.Dispose();
+                        format.Dispose();
                     }
                     if (this.TConfig.archList != null)
                     {
@@ -409,6 +412,7 @@ namespace usb_hid
                             // its offsetX/offsetY. Its width and height both equal archR.
                             Rectangle rectArc = new Rectangle(item.posX + 30 - item.offsetX, item.posY + 30 - item.offsetY, item.archR, item.archR);
                             g.DrawArc(segPen, rectArc, 0, 360);
+                            segPen.Dispose();
                         }
                     }
             }

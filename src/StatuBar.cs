@@ -90,6 +90,7 @@ namespace usb_hid
                 // data.
                 bp.RotateFlip(RotateFlipType.Rotate270FlipNone);
                 frontData = BitmapHandle.BitmapToBytes(bp);
+                bp.Dispose();
             }
         }
 
@@ -137,6 +138,7 @@ namespace usb_hid
                 Bitmap bp = new Bitmap(pathB);
                 bp.RotateFlip(RotateFlipType.Rotate270FlipNone);
                 backData = BitmapHandle.BitmapToBytes(bp);
+                bp.Dispose();
             }
 
             backFullData = BitmapHandle.SignleBarDataToFull(backData, length);
@@ -192,6 +194,7 @@ namespace usb_hid
                 myBrush = new SolidBrush(Color.Blue);
                 // The preview always uses a fixed height of 13 regardless of height.
                 graph.FillRectangle(myBrush, posX, posY, length, 13);
+                myBrush.Dispose();
             }
         }
     }

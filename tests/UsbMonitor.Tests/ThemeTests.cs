@@ -133,5 +133,16 @@ namespace usb_hid.Tests
             Assert.Contains(Directory.GetFiles(Monitor.configPath, "*.data").Where(f => !f.Contains("AppConfig")),
                 f => names.All(n => ThemeConfig.ReadConfig(f).groupList.SelectMany(g => g.itemList).Any(i => i.itemName == n)));
         }
+
+        [Fact]
+        public void ColourCompareTakesHalfTransparentPictures()
+        {
+            using (var a = new Bitmap(4, 4))
+            {
+                using (Graphics g = Graphics.FromImage(a))
+                    g.Clear(Color.FromArgb(0x40, 200, 10, 10));
+                Assert.Equal(1.0, BitmapHandle.ColorCompare(a, a));
+            }
+        }
     }
 }
