@@ -308,6 +308,7 @@ namespace usb_hid
         public void ResetValueUnit()
         {
             string unit = "";
+            string shown = Value;
             if (ShowUnit || DataName=="UPSPEED" || DataName== "DOWNDSPEED")
             {
                 switch (DataName)
@@ -328,6 +329,7 @@ namespace usb_hid
                         unit = "%";
                         break;
                     case "CPUPWR":
+                    case "GPUPWR":
                         unit = "W";
                         break;
                     case "CPUFAN":
@@ -348,13 +350,11 @@ namespace usb_hid
                     case "DOWNDSPEED":
                         unit = "KB/s";
                         // Speed values must parse as int, or int.Parse throws. Above 1024 KB/s the
-                        // value is scaled with integer division, e.g. 1536 becomes "1"; exactly
-                        // 1024 stays "1024KB/s". Assigning Value here re-enters this method and
-                        // adds the scaled value to DataQueue. For 2048 the outer call ends with
-                        // ValueWithUnit "2MB/s".
+                        // shown value is scaled with integer division, e.g. 1536 shows "1MB/s";
+                        // exactly 1024 stays "1024KB/s". Value and DataQueue keep the KB figure.
                         if(int.Parse(Value) > 1024)
                         {
-                            Value = (int.Parse(Value) / 1024).ToString();
+                            shown = (int.Parse(Value) / 1024).ToString();
                             unit = "MB/s";
                         }
                         break;
@@ -369,7 +369,7 @@ namespace usb_hid
                     unit = "%";
             }
 
-            ValueWithUnit = Value + unit;
+            ValueWithUnit = shown + unit;
         }
 
         object ICloneable.Clone()

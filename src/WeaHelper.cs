@@ -322,7 +322,8 @@ namespace usb_hid
                     continue;
 
                 // Reading indexes 0 to 511 are probed on every device. An index with nothing
-                // behind it gives no matching description.
+                // behind it leaves the description buffer as it was, so it is emptied before each
+                // call.
                 for (k=0; k<512; k++)
 			    {
 
@@ -336,6 +337,7 @@ namespace usb_hid
                             M_Data.SetDataIndex("CPUMODEL", -1, -1, cpuModle);
 
                         }
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetTemperature(j, k, reading_desc_buf, size);
                         if (reading_desc_buf.ToString().Contains("CPU"))
                         {
@@ -344,6 +346,7 @@ namespace usb_hid
                             Console.WriteLine("{0}= {1:N2} C\n", reading_desc_buf.ToString(), value_out);
                         }
 
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetClock(j, k, reading_desc_buf, size);
                         string[] lst = reading_desc_buf.ToString().Split(' ');
                         // Expects names such as "Core 0 Clock": the first word contains "core" and
@@ -363,10 +366,11 @@ namespace usb_hid
 
                         }
 
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetVoltage(j, k, reading_desc_buf, size);
                         lst = reading_desc_buf.ToString().Split(' ');
                         // Core VID readings and any other named voltage on a CPU device are all
-                        // stored under CPUVOLTAGE_b. ReadSensor sums all of them.
+                        // stored under CPUVOLTAGE_b. ReadSensor sums only the VID readings.
                         if (lst.Count() > 2 && lst[0].ToLower().Contains("core") && lst[2] == "VID")
                         {
                             M_Data.AddData("CPUVOLTAGE_b", j, k, "VID Average");
@@ -381,6 +385,7 @@ namespace usb_hid
                             Console.WriteLine("{0}= {1:N2} V\n", reading_desc_buf.ToString(), value_out);
                         }
 
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetUsage(j, k, reading_desc_buf, size);
 			            if (reading_desc_buf.ToString().Contains("Total CPU Utility")) {
                             // "Total CPU Utility" is preferred for CPU load. "Total CPU Usage" is
@@ -396,6 +401,7 @@ namespace usb_hid
                             Console.WriteLine("{0}= {1:N2}%%\n", reading_desc_buf.ToString(), value_out);
                         }
 
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetPower(j, k, reading_desc_buf, size);
                         if (reading_desc_buf.ToString().Contains("Power") && !reading_desc_buf.ToString().Contains("Limit"))
                         {
@@ -422,6 +428,7 @@ namespace usb_hid
 
                         }
 
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetTemperature(j, k, reading_desc_buf, size);
                         if (reading_desc_buf.ToString().Contains("GPU"))
                         {
@@ -435,6 +442,7 @@ namespace usb_hid
                                 M_Data.SetDataIndex("GPUTEMP", j, k, "");
                                 Console.WriteLine("Set Gpu Temp {0}= {1:N2} C\n", reading_desc_buf.ToString(), value_out);
                             }
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetClock(j, k, reading_desc_buf, size);
                         if (reading_desc_buf.ToString().Contains("GPU Clock")  || reading_desc_buf.ToString() == "GPU Shader Clock")
 			            {
@@ -442,6 +450,7 @@ namespace usb_hid
                             Console.WriteLine("{0}= {1:N2} MHz\n", reading_desc_buf.ToString(), value_out);
                         }
 
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetUsage(j, k, reading_desc_buf, size);
                         // "GPU Memory Usage" under usage is a percentage. The same text under
                         // Other, further down, is an amount, and finding it switches ReadSensor to
@@ -476,6 +485,7 @@ namespace usb_hid
                                 Console.WriteLine("{0}= {1:N2}%%\n", reading_desc_buf.ToString(), value_out);
                             }
                         }
+                        reading_desc_buf.Clear();
                         value_out = HWi32_GetPower(j, k, reading_desc_buf, size);
                         if (reading_desc_buf.ToString().Contains("Power") && !reading_desc_buf.ToString().Contains("Limit"))
                         {
@@ -483,6 +493,7 @@ namespace usb_hid
                             Console.WriteLine("{0}= {1:N3} W\n", reading_desc_buf.ToString(), value_out);
                         }
  
+			            reading_desc_buf.Clear();
 			            value_out = HWi32_GetVoltage(j, k, reading_desc_buf, size);
                         if (reading_desc_buf.ToString().Contains("GPU Core Voltage"))
 			            {
@@ -495,6 +506,7 @@ namespace usb_hid
                     }
 
                     reading_resol_buf.Clear();
+			        reading_desc_buf.Clear();
 			        value_out = HWi32_GetOther(j, k, reading_desc_buf, size, reading_resol_buf, size);
                     if (reading_desc_buf.ToString().Contains("Physical Memory Available"))
 			        {
@@ -512,6 +524,7 @@ namespace usb_hid
                         Console.WriteLine("{0}= {1:N3} %s\n", reading_desc_buf.ToString(), value_out, reading_resol_buf.ToString());
                     }
                     reading_resol_buf.Clear();
+                    reading_desc_buf.Clear();
                     value_out = HWi32_GetTemperature(j, k, reading_desc_buf, size);
                     // Each drive device is recorded once, under the next number from 1. The first
                     // matching reading sets that drive's slot.
@@ -530,6 +543,7 @@ namespace usb_hid
                     }
                     // Fan readings are sorted by whether their description mentions GPU or CPU. A
                     // later match replaces an earlier slot.
+                    reading_desc_buf.Clear();
                     value_out = HWi32_GetFan(j, k, reading_desc_buf, size);
                     if (reading_desc_buf.ToString().Contains("GPU"))
                     {
@@ -640,7 +654,8 @@ namespace usb_hid
                         case "CPUVOLTAGE_b":
                             {
                                 double tmpvalue = HWi32_GetVoltage(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
-                                totalVoltage += tmpvalue;
+                                if (m_d.SubName == "VID Average")
+                                    totalVoltage += tmpvalue;
                                 Console.WriteLine("{0}= {1:N2} MHz\n", m_d.DataName, tmpvalue);
                             }
                             break;
@@ -683,15 +698,15 @@ namespace usb_hid
                             double tmp_ram2;
                             if (Monitor.appConfig.GpuMemName == "Gpu D3D Dedicated")
                             {
-                                M_Data m_d3= M_Data.GetDataFromList("GPUDedicated", null);
+                                M_Data m_d3= M_Data.GetDataFromList("GPUDedicated", null) ?? m_d;
                                 tmp_ram2 = HWi32_GetOther(m_d3.DevIndex, m_d3.SensorIndex, reading_desc_buf, size, reading_resol_buf, size);
 
                             }
                             else { 
                                 tmp_ram2 = HWi32_GetOther(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size, reading_resol_buf, size);
                                 // A value above the total is taken as the wrong source. From the
-                                // next poll on, the D3D dedicated reading is used and the setting
-                                // is kept.
+                                // next poll on, the D3D dedicated reading is used, or this one
+                                // while there is none, and the setting is kept.
                                 if (tmp_ram2 > Monitor.GpuTotalRam) 
                                     Monitor.appConfig.GpuMemName = "Gpu D3D Dedicated";
 
@@ -735,8 +750,8 @@ namespace usb_hid
                     }
                 }
                 // Average over non-"e-core" clocks, then smoothed. Eight cores summing to 36000
-                // give 4500 before smoothing.
-                m.CpuClock = GetAvgClock(totalClock / coresLargeCnt);
+                // give 4500 before smoothing; with no core clock found it is 0.
+                m.CpuClock = GetAvgClock(coresLargeCnt > 0 ? totalClock / coresLargeCnt : 0);
                 m.CpuVoltage = totalVoltage / coresAllCnt;
                 // int.Parse throws when no CPUTEMP_b entry matches the configured name, because
                 // GetCpuTemp returns "". The throw ends the poll before the disk values.

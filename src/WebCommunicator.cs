@@ -43,6 +43,8 @@ namespace usb_hid
                 
                 StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8);
                 responseString = await reader.ReadToEndAsync().WithTimeout(time);
+                reader.Dispose();
+                response.Dispose();
                 
                 // A timeout on the read yields null, which becomes this marker string. A timeout
                 // on the response leaves it null, and the resulting exception makes the method

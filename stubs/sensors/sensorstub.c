@@ -10,7 +10,8 @@
  * index the program asks for counts the readings of that kind on that device, from 0); devices
  * are numbered in the order they first appear. The device "-" holds the machine-wide values:
  * memory (total MB), vram (KB, one line per GPU in order), volume (0..100) and disk (drive
- * temperatures, in order). Lines starting with # are ignored.
+ * temperatures, in order). Lines starting with # are ignored. An index with no reading returns 0
+ * and leaves the description buffer as it was.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -74,7 +75,7 @@ static reading *find(const char *dev, const char *kind, int index)
 static double get(int sensor, int index, const char *kind, char *desc, int size)
 {
     reading *r = sensor >= 0 && sensor < ndev ? find(devices[sensor], kind, index) : NULL;
-    if (desc && size > 0) snprintf(desc, size, "%s", r ? r->desc : "");
+    if (r && desc && size > 0) snprintf(desc, size, "%s", r->desc);
     return r ? r->value : 0;
 }
 

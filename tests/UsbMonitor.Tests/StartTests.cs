@@ -83,6 +83,7 @@ namespace usb_hid.Tests
             Assert.True(WeaHelper.inite);
             Assert.Equal("CPU Package", Monitor.appConfig.CpuTempSensorSubName);
             Assert.Equal(2, M_Data.dataTypeList.Count(d => d.DataName == "CPUCLOCK_b"));
+            Assert.Equal(3, M_Data.dataTypeList.Count(d => d.DataName == "CPUVOLTAGE_b"));
             Assert.Equal(2, WeaHelper.HddList.Count);
             Assert.Contains("GPU [#0]: NVIDIA GeForce RTX 3060", WeaHelper.GpuNameList);
 
@@ -91,12 +92,19 @@ namespace usb_hid.Tests
             Assert.Equal(57, Monitor.CommonMonitor.CpuTemp);
             Assert.Equal(35, Monitor.CommonMonitor.CpuLoad);
             Assert.Equal(40, Monitor.CommonMonitor.Volume);
+            Assert.Equal(37, Monitor.CommonMonitor.RamLoad);
+            // The core VIDs' average; the CPU's other voltage is not part of it.
+            Assert.Equal(1.19, Monitor.CommonMonitor.CpuVoltage, 2);
             TestEnv.SetReading("CPU Package", 63);
             TestEnv.SetReading("Master", 75);
             Monitor.CommonMonitor.GetSensorData().Wait();
             Assert.Equal(63, Monitor.CommonMonitor.CpuTemp);
             Assert.Equal(75, Monitor.CommonMonitor.Volume);
             TestEnv.SetReading("Master", 40);
+
+            M_Data up = new M_Data("UPSPEED") { Value = "2048" };
+            Assert.Equal("2048", up.Value);
+            Assert.Equal("2MB/s", up.ValueWithUnit);
         }
     }
 }
