@@ -18,7 +18,7 @@ namespace usb_hid
                 BinaryFormatter bf = new BinaryFormatter();
                 MemoryStream ms = new MemoryStream();
                 bf.Serialize(ms, obj);
-                byte[] bufByte = ms.GetBuffer();
+                byte[] bufByte = ms.ToArray();
                 return bufByte;
             }
             catch (Exception e)
@@ -76,18 +76,23 @@ namespace usb_hid
             try
             {
                 byte[] buffer = ChangeObjectToByte(data);
+                // A failed serialization leaves the file as it was.
+                if (buffer == null)
+                    return;
                 //如果文件存在，先删除
                 if (File.Exists(filename))
                 {
                     File.Delete(filename);
                 }
                 //写二进制文件
-                FileStream fs = new FileStream(filename, FileMode.Create);
-                BinaryWriter bw = new BinaryWriter(fs);
-                bw.Write(buffer);
-                bw.Flush();
-                bw.Close();
-                fs.Close();
+                using (FileStream fs = new FileStream(filename, FileMode.Create))
+                {
+                    BinaryWriter bw = new BinaryWriter(fs);
+                    bw.Write(buffer);
+                    bw.Flush();
+                    bw.Close();
+                    fs.Close();
+                }
             }
             catch (Exception E)
             {

@@ -241,7 +241,9 @@ namespace usb_hid
             if (Type.GetType("Mono.Runtime") != null)
                 width = width * 72 / 96;
 
-            Bitmap b = BitmapHandle.Generate_McuImg(new Bitmap(Resource1.back), num, width, f.color, offsetX, offsetY, imgH, fontW, height, imgW, false, true, false);
+            Bitmap back = Resource1.back;
+            Bitmap b = BitmapHandle.Generate_McuImg(back, num, width, f.color, offsetX, offsetY, imgH, fontW, height, imgW, false, true, false);
+            back.Dispose();
             byte[] buffer = new byte[height * imgW / 8];
             LockBitmap lb = new LockBitmap(b);
             lb.LockBits(1);
@@ -252,6 +254,7 @@ namespace usb_hid
                 if (lb.Pixels[i] > 0)
                     buffer[i / 8] |= (byte)(1 << (7 - i % 8));
             lb.UnlockBits();
+            b.Dispose();
             return buffer;
         }
         /// <summary>
@@ -271,7 +274,9 @@ namespace usb_hid
             if (Type.GetType("Mono.Runtime") != null)
                 width = width * 72 / 96;
 
-            Bitmap b = BitmapHandle.Generate_McuImg(new Bitmap(Resource1.back), num, width, f.color, offsetX, offsetY, imgH, fontW, height, imgW, false, true, false);
+            Bitmap back = Resource1.back;
+            Bitmap b = BitmapHandle.Generate_McuImg(back, num, width, f.color, offsetX, offsetY, imgH, fontW, height, imgW, false, true, false);
+            back.Dispose();
             byte[] buffer = new byte[height * imgW / 8];
             LockBitmap lb = new LockBitmap(b);
             lb.LockBits(1);
@@ -280,6 +285,7 @@ namespace usb_hid
                 if (lb.Pixels[i]>0)
                     buffer[i / 8] |= (byte)(1<<(7-i%8));
             lb.UnlockBits();
+            b.Dispose();
             return buffer;
         }
 
@@ -443,9 +449,9 @@ namespace usb_hid
                         {
                             m.Lcd.ShowFlashFullImg();
                         }
-                    await Task.Delay(200);
                 }
                 catch (Exception e) { }
+                await Task.Delay(200);
             }
             return true;
         }
@@ -1066,7 +1072,7 @@ namespace usb_hid
 
         /// <summary>
         /// An image not exactly LCD.Lcd_Width × LCD.Lcd_Height goes to ImgAdjustForm. An exact fit
-        /// is copied, so the theme does not keep the Bitmap that holds the file open. A file that
+        /// is copied and the loaded Bitmap disposed, so the file is not held open. A file that
         /// is not an image throws in the Bitmap constructor and shows the format message.
         /// </summary>
         private void button8_Click_1(object sender, EventArgs e)
@@ -1085,7 +1091,10 @@ namespace usb_hid
                         imgAdjust.Show();
                     }
                     else
+                    {
                         SetBackImg(new Bitmap(imgload)); //替换背景图
+                        imgload.Dispose();
+                    }
                 }
             }
             catch (Exception er)
@@ -1588,7 +1597,7 @@ namespace usb_hid
                 td.Triggers.Add(new LogonTrigger());
                 td.Principal.RunLevel = TaskRunLevel.Highest;
                 // Create an action that will launch the monitor whenever the trigger fires
-                td.Actions.Add(new ExecAction(@"C:\Users\user\Desktop\Work\副屏\USBM-v2.0\35inch\UsbMonitor.exe", "-auto", null));
+                td.Actions.Add(new ExecAction(Application.ExecutablePath, "-auto", null));
 
                 // Register the task in the root folder
                 ts.RootFolder.RegisterTaskDefinition(@"UsbMonitor", td);

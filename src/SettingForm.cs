@@ -76,8 +76,8 @@ namespace usb_hid
 
             if (HDDListBox.Items.Count > 0)
             {
-                // The saved HDDIndex is applied as is, so it must lie below the item count.
-                HDDListBox.SelectedIndex = Monitor.appConfig.HDDIndex;
+                // A saved HDDIndex beyond the list, as after a drive is removed, picks the first.
+                HDDListBox.SelectedIndex = HDDListBox.Items.Count > Monitor.appConfig.HDDIndex ? Monitor.appConfig.HDDIndex : 0;
             }
         }
         private void InitePartionBox()
@@ -108,9 +108,9 @@ namespace usb_hid
         {
             foreach (string item in WeaHelper.GpuNameList)
                 this.GpuListBox.Items.Add(item);
-            // If the saved GPU name is not in the list, IndexOf gives -1, which leaves no GPU
-            // selected.
-            this.GpuListBox.SelectedIndex= this.GpuListBox.Items.IndexOf(Monitor.appConfig.GpuName);
+            // If the saved GPU name is unset or not in the list, IndexOf gives -1, which leaves no
+            // GPU selected.
+            this.GpuListBox.SelectedIndex= this.GpuListBox.Items.IndexOf(Monitor.appConfig.GpuName ?? "");
         }
 
         private void IniteCpuTempSelectBox()
@@ -130,8 +130,9 @@ namespace usb_hid
                 }
             }
 
-            // If the saved sensor name is absent, IndexOf gives -1 and no sensor is selected.
-            this.CpuTempSensorSelect.SelectedIndex = this.CpuTempSensorSelect.Items.IndexOf(Monitor.appConfig.CpuTempSensorSubName);
+            // If the saved sensor name is unset or absent, IndexOf gives -1 and no sensor is
+            // selected.
+            this.CpuTempSensorSelect.SelectedIndex = this.CpuTempSensorSelect.Items.IndexOf(Monitor.appConfig.CpuTempSensorSubName ?? "");
         }
         private void IniteGpuMemSelectBox()
         {

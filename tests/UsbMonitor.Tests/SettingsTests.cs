@@ -187,6 +187,27 @@ namespace usb_hid.Tests
         }
 
         [Fact]
+        public void UnsetSensorNamesLeaveTheOtherBoxesFilled()
+        {
+            AppConfig c = Monitor.appConfig;
+            string cpu = c.CpuTempSensorSubName, gpu = c.GpuName;
+            c.CpuTempSensorSubName = null;
+            c.GpuName = null;
+            SettingForm s = Open();
+            try
+            {
+                Assert.Equal(8, TestEnv.Find<ComboBox>(s, "PartionBox").Items.Count);
+            }
+            finally
+            {
+                TestEnv.OnUi(() => s.Close());
+                c.CpuTempSensorSubName = cpu;
+                c.GpuName = gpu;
+                Monitor.SaveAppConfig();
+            }
+        }
+
+        [Fact]
         public void ReportHoldsEveryNamedReading()
         {
             string report = Path.Combine(Application.StartupPath, "report.data");
