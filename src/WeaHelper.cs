@@ -219,8 +219,7 @@ namespace usb_hid
             if (m_Data == null) return 0;
             // The library needs the device read before any of its values are fetched.
             HWi32_ReadDataFromSensor(m_Data.DevIndex);
-            double tmpvalue = HWi32_GetTemperature(m_Data.DevIndex, m_Data.SensorIndex, reading_desc_buf, size);
-            return (int)tmpvalue;
+            return (int)HWi32_GetTemperature(m_Data.DevIndex, m_Data.SensorIndex, reading_desc_buf, size);
         }
 
         #endregion
@@ -299,11 +298,11 @@ namespace usb_hid
             // Only the single character after "[#" is read as the GPU index. "GPU [#1]: ..." gives
             // 1. int.Parse throws when the name has no "[#" followed by a digit.
             int indx= appConfig.GpuName.IndexOf("[#");
-            var _gpuIndex = appConfig.GpuName.Substring(indx+2, 1);
-            Console.WriteLine("use  GPU " + _gpuIndex);
+            var gpuIndex = appConfig.GpuName.Substring(indx+2, 1);
+            Console.WriteLine("use  GPU " + gpuIndex);
             // The stored total is the library value divided by 1024. The log line below divides it
             // once more.
-            Monitor.GpuTotalRam = HWi32_GetVideoMemorySize(int.Parse(_gpuIndex)) / 1024;
+            Monitor.GpuTotalRam = HWi32_GetVideoMemorySize(int.Parse(gpuIndex)) / 1024;
 
             Console.WriteLine("VIDEO_mem_SIZE:" + Monitor.GpuTotalRam / 1024);
 
@@ -333,8 +332,8 @@ namespace usb_hid
                         {
                             // The model is the text after the first colon with the vendor word
                             // removed. For "CPU [#0]: Intel Core i7" it becomes "Core i7".
-                            String cpuModle = sensor_desc_buf.ToString().Split(':')[1].Replace("AMD", "").Replace("Intel", "").Trim();
-                            M_Data.SetDataIndex("CPUMODEL", -1, -1, cpuModle);
+                            String cpuModel = sensor_desc_buf.ToString().Split(':')[1].Replace("AMD", "").Replace("Intel", "").Trim();
+                            M_Data.SetDataIndex("CPUMODEL", -1, -1, cpuModel);
 
                         }
                         reading_desc_buf.Clear();
@@ -348,14 +347,14 @@ namespace usb_hid
 
                         reading_desc_buf.Clear();
                         value_out = HWi32_GetClock(j, k, reading_desc_buf, size);
-                        string[] lst = reading_desc_buf.ToString().Split(' ');
+                        string[] words = reading_desc_buf.ToString().Split(' ');
                         // Expects names such as "Core 0 Clock": the first word contains "core" and
                         // the third word is exactly "Clock".
-                        if (lst.Count() > 2 && lst[0].ToLower().Contains("core") &&lst[2]=="Clock")
+                        if (words.Count() > 2 && words[0].ToLower().Contains("core") &&words[2]=="Clock")
                         {  
                             // E-core clocks are left out of the clock average but still count in
                             // coresAllCnt, which divides the voltage sum.
-                            if (!lst[0].ToLower().Contains("e-core"))
+                            if (!words[0].ToLower().Contains("e-core"))
                             { 
                                 M_Data.AddData("CPUCLOCK_b", j, k, jCpuClock.ToString());
                                 jCpuClock++;
@@ -368,10 +367,10 @@ namespace usb_hid
 
                         reading_desc_buf.Clear();
                         value_out = HWi32_GetVoltage(j, k, reading_desc_buf, size);
-                        lst = reading_desc_buf.ToString().Split(' ');
+                        words = reading_desc_buf.ToString().Split(' ');
                         // Core VID readings and any other named voltage on a CPU device are all
                         // stored under CPUVOLTAGE_b. ReadSensor sums only the VID readings.
-                        if (lst.Count() > 2 && lst[0].ToLower().Contains("core") && lst[2] == "VID")
+                        if (words.Count() > 2 && words[0].ToLower().Contains("core") && words[2] == "VID")
                         {
                             M_Data.AddData("CPUVOLTAGE_b", j, k, "VID Average");
 
@@ -423,8 +422,8 @@ namespace usb_hid
                     {
                         if (sensor_desc_buf.ToString().Split(':').Count() > 1)
                         {
-                            String cpuModle = sensor_desc_buf.ToString().Split(':')[1].Replace("AMD", "").Replace("NVIDIA","").Trim();
-                            M_Data.SetDataIndex("GPUMODEL", -1, -1, cpuModle);
+                            String gpuModel = sensor_desc_buf.ToString().Split(':')[1].Replace("AMD", "").Replace("NVIDIA","").Trim();
+                            M_Data.SetDataIndex("GPUMODEL", -1, -1, gpuModel);
 
                         }
 
@@ -653,18 +652,18 @@ namespace usb_hid
                             break;
                         case "CPUVOLTAGE_b":
                             {
-                                double tmpvalue = HWi32_GetVoltage(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
+                                double voltage = HWi32_GetVoltage(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
                                 if (m_d.SubName == "VID Average")
-                                    totalVoltage += tmpvalue;
-                                Console.WriteLine("{0}= {1:N2} MHz\n", m_d.DataName, tmpvalue);
+                                    totalVoltage += voltage;
+                                Console.WriteLine("{0}= {1:N2} MHz\n", m_d.DataName, voltage);
                             }
                             break;
                         case "CPUTEMP_b":
                             {
-                                double tmpvalue = HWi32_GetTemperature(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
+                                double temperature = HWi32_GetTemperature(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
                                 // The temperature is stored as text so GetCpuTemp can pick the
                                 // configured sub-sensor after the loop.
-                                m_d.Value = ((int)tmpvalue).ToString();
+                                m_d.Value = ((int)temperature).ToString();
                             }
 
                             break;
@@ -685,36 +684,36 @@ namespace usb_hid
                             if (gpuMemUseValue) {
                                 break;
                             }
-                            double tmp_ram= HWi32_GetUsage(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
-                            m.GpuRamLoad = (int)tmp_ram;
+                            double memoryLoad= HWi32_GetUsage(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
+                            m.GpuRamLoad = (int)memoryLoad;
                             // Used memory is derived from the percentage. 40% of 8192 gives 3276
                             // (truncated).
-                            m.GpuRam = (int)(tmp_ram*Monitor.GpuTotalRam*0.01);
+                            m.GpuRam = (int)(memoryLoad*Monitor.GpuTotalRam*0.01);
                             break;
                         case "GPURAM":
                             if (!gpuMemUseValue) {
                                 break;
                             }
-                            double tmp_ram2;
+                            double memoryUsed;
                             if (Monitor.appConfig.GpuMemName == "Gpu D3D Dedicated")
                             {
-                                M_Data m_d3= M_Data.GetDataFromList("GPUDedicated", null) ?? m_d;
-                                tmp_ram2 = HWi32_GetOther(m_d3.DevIndex, m_d3.SensorIndex, reading_desc_buf, size, reading_resol_buf, size);
+                                M_Data dedicated= M_Data.GetDataFromList("GPUDedicated", null) ?? m_d;
+                                memoryUsed = HWi32_GetOther(dedicated.DevIndex, dedicated.SensorIndex, reading_desc_buf, size, reading_resol_buf, size);
 
                             }
                             else { 
-                                tmp_ram2 = HWi32_GetOther(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size, reading_resol_buf, size);
+                                memoryUsed = HWi32_GetOther(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size, reading_resol_buf, size);
                                 // A value above the total is taken as the wrong source. From the
                                 // next poll on, the D3D dedicated reading is used, or this one
                                 // while there is none, and the setting is kept.
-                                if (tmp_ram2 > Monitor.GpuTotalRam) 
+                                if (memoryUsed > Monitor.GpuTotalRam) 
                                     Monitor.appConfig.GpuMemName = "Gpu D3D Dedicated";
 
                             }
 
-                            m.GpuRam = (int)tmp_ram2;
+                            m.GpuRam = (int)memoryUsed;
                             // For example, 2048 used of 8192 gives a load of 25.
-                            m.GpuRamLoad = (int)(tmp_ram2 / Monitor.GpuTotalRam *100);
+                            m.GpuRamLoad = (int)(memoryUsed / Monitor.GpuTotalRam *100);
                             break;
                         case "GPUCLOCK":
                             m.GpuClock = (float)HWi32_GetClock(m_d.DevIndex, m_d.SensorIndex, reading_desc_buf, size);
