@@ -18,8 +18,7 @@ namespace usb_hid
         /// <returns></returns>
         private static ImageCodecInfo GetCodecInfo(string mimeType)
         {
-            ImageCodecInfo[] CodecInfo = ImageCodecInfo.GetImageEncoders();
-            foreach (ImageCodecInfo ici in CodecInfo)
+            foreach (ImageCodecInfo ici in ImageCodecInfo.GetImageEncoders())
             {
 
                 if (ici.MimeType == mimeType) return ici;
@@ -103,21 +102,21 @@ namespace usb_hid
                     }
                     if (y + h >= LCD.Lcd_Height)
                         new_h = LCD.Lcd_Height - y - 1;
-                    Bitmap re_bmg = ClipImage(sourceImg, x, y, new_w, new_h);
+                    Bitmap clipped = ClipImage(sourceImg, x, y, new_w, new_h);
                     sourceImg.Dispose();
-                    return re_bmg;
+                    return clipped;
 
                 }
             }
             {
-                Bitmap re_bmg = ClipImage(sourceImg, x, y, w, h);
+                Bitmap clipped = ClipImage(sourceImg, x, y, w, h);
                 sourceImg.Dispose();
-                return re_bmg;
+                return clipped;
             }
         }
         public static byte[] GetArchPosOffset(Bitmap bitmap)
         {
-            byte[] a = new byte[2] { 0, 0 };
+            byte[] offset = new byte[2] { 0, 0 };
             bool found = false;
             for (int j = 0; j < bitmap.Height; j++)
             {
@@ -128,7 +127,7 @@ namespace usb_hid
 
                     if (col.R != 255 || col.G != 255 || col.B != 255)
                     {
-                        a[1] = (byte)j;
+                        offset[1] = (byte)j;
                         found = true;
                         break;
                     }
@@ -145,12 +144,12 @@ namespace usb_hid
                     Color col = bitmap.GetPixel(i, j);
                     if (col.R != 255 || col.G != 255 || col.B != 255)
                     {
-                        a[0] = (byte)i;
-                        return a;
+                        offset[0] = (byte)i;
+                        return offset;
                     }
                 }
             }
-            return a;
+            return offset;
         }
         public static byte[] BitmapToBytes(Bitmap bitmap)
         {
@@ -160,36 +159,36 @@ namespace usb_hid
             lockBitmap.UnlockBits();
             return data;
         }
-        public static byte[] SignleBarDataToFull(byte[] singleBar, int length)
+        public static byte[] SingleBarDataToFull(byte[] singleBar, int length)
         {
-            byte[] write_data = new byte[singleBar.Length * length];
+            byte[] fullData = new byte[singleBar.Length * length];
             for (int j = 0; j < singleBar.Length / 2; j++)//单行数据点;
             {
                 for (int i = 0; i < length; i++)//复制数据段;
                 {
-                    write_data[j * length * 2 + i * 2 + 0] = singleBar[j * 2 + 0];
-                    write_data[j * length * 2 + i * 2 + 1] = singleBar[j * 2 + 1];
+                    fullData[j * length * 2 + i * 2 + 0] = singleBar[j * 2 + 0];
+                    fullData[j * length * 2 + i * 2 + 1] = singleBar[j * 2 + 1];
 
                 }
             }
-            return write_data;
+            return fullData;
         }
         public static double ColorCompare(Bitmap p1, Bitmap p2)
         {
             int i, j;
             string p1name, p2name;
-            int numOfSePscx = 4000;  //用来分区的像素点数，分区方式是：256*256*256/4000,iPscx为直方图横坐标
-            int p1pscx, p1is;           //iY、iZ为像素坐标;
-            int p2pscx, p2is;
+            int binCount = 4000;  //直方图的分区数，每个分区宽 256*256*256/4000 个颜色值
+            int p1PixelCount, p1Bin;           //像素点数、当前颜色所在的分区;
+            int p2PixelCount, p2Bin;
             Color p1color = new Color(), p2color = new Color();
-            double[,] p1perpscx = new double[numOfSePscx * 5, 2];
-            double[,] p2perpscx = new double[numOfSePscx * 5, 2];
-            p1pscx = 0;
-            p1is = 0;
-            p2pscx = 0;
-            p2is = 0;
+            double[,] p1Histogram = new double[binCount * 5, 2];
+            double[,] p2Histogram = new double[binCount * 5, 2];
+            p1PixelCount = 0;
+            p1Bin = 0;
+            p2PixelCount = 0;
+            p2Bin = 0;
 
-            i = p1is = p2is = 0;
+            i = p1Bin = p2Bin = 0;
 
             //--统计图片1像素点的个数--//
             for (i = 0; i < p1.Width - 1; i++)
@@ -198,13 +197,13 @@ namespace usb_hid
                 {
                     p1color = p1.GetPixel(i, j);
 
-                    p1pscx++;
+                    p1PixelCount++;
                     p1name = p1color.Name;
-                    int numOfSe;
-                    numOfSe = Convert.ToInt32(Math.Pow(256, 3) / numOfSePscx);    //分区数
+                    int binWidth;
+                    binWidth = Convert.ToInt32(Math.Pow(256, 3) / binCount);    //分区宽度
                     int a = 0x1000000 - (int.Parse(p1name, System.Globalization.NumberStyles.HexNumber) & 0xFFFFFF);
-                    p1is = Convert.ToInt32(Math.Floor(Convert.ToDouble(a / numOfSe)));    //求当前颜色的坐标
-                    p1perpscx[p1is, 0]++;
+                    p1Bin = a / binWidth;    //求当前颜色的坐标
+                    p1Histogram[p1Bin, 0]++;
                 }
             }
 
@@ -215,42 +214,42 @@ namespace usb_hid
                 {
                     p2color = p2.GetPixel(i, j);
 
-                    p2pscx++;
+                    p2PixelCount++;
                     p2name = p2color.Name;
-                    int numOfSe;
-                    numOfSe = Convert.ToInt32(Math.Pow(256, 3) / numOfSePscx);    //分区数
+                    int binWidth;
+                    binWidth = Convert.ToInt32(Math.Pow(256, 3) / binCount);    //分区宽度
                     int a = 0x1000000 - (int.Parse(p2name, System.Globalization.NumberStyles.HexNumber) & 0xFFFFFF);
-                    p2is = Convert.ToInt32(Math.Floor(Convert.ToDouble(a / numOfSe)));    //求当前颜色的坐标
-                    p2perpscx[p2is, 0]++;
+                    p2Bin = a / binWidth;    //求当前颜色的坐标
+                    p2Histogram[p2Bin, 0]++;
                 }
             }
 
-            Console.WriteLine(p1pscx.ToString() + "   " + p2pscx.ToString());
-            int iDenominator;
-            double dbPreportion;
-            iDenominator = 0;
-            int sumi = numOfSePscx;
+            Console.WriteLine(p1PixelCount.ToString() + "   " + p2PixelCount.ToString());
+            int similarBins;
+            double similarity;
+            similarBins = 0;
+            int usedBins = binCount;
             //--比较直方图--//
-            for (i = 0; i < numOfSePscx; i++)
+            for (i = 0; i < binCount; i++)
             {
-                double proportion1 = p1perpscx[i, 0] / p1pscx;
-                double proportion2 = p2perpscx[i, 0] / p2pscx;
+                double proportion1 = p1Histogram[i, 0] / p1PixelCount;
+                double proportion2 = p2Histogram[i, 0] / p2PixelCount;
                 double numerator = Math.Abs(proportion1 - proportion2);//绝对值
 
                 //如果两个像素数比为零
                 if (proportion1 == 0 && proportion2 == 0)
                 {
-                    sumi -= 1;
+                    usedBins -= 1;
                     continue;
                 }
                 if (numerator < (proportion1 + proportion2) / 2)//分子项小于比例均值 
                 {
-                    iDenominator += 1;
+                    similarBins += 1;
                 }
             }
-            dbPreportion = (double)iDenominator / (double)sumi;
-            Console.WriteLine("color similar:" + dbPreportion.ToString());
-            return dbPreportion;
+            similarity = (double)similarBins / usedBins;
+            Console.WriteLine("color similar:" + similarity.ToString());
+            return similarity;
         }
         public static string ZoomAndBase64(Bitmap bitmap, int width, int height)
         {

@@ -141,7 +141,7 @@ namespace usb_hid
                 bp.Dispose();
             }
 
-            backFullData = BitmapHandle.SignleBarDataToFull(backData, length);
+            backFullData = BitmapHandle.SingleBarDataToFull(backData, length);
         }
 
         public void Render()
@@ -155,7 +155,7 @@ namespace usb_hid
                 // Growth redraws the whole filled part from x = posX, widening the one-column
                 // front pattern to curLen columns, e.g. curLen 40 with height 13 gives 40 × 13
                 // pixels.
-                CommonLcd.DisplayImg(BitmapHandle.SignleBarDataToFull(frontData, curLen), posX, posY, curLen, height, 10);
+                CommonLcd.DisplayImg(BitmapHandle.SingleBarDataToFull(frontData, curLen), posX, posY, curLen, height, 10);
                 displayLen = curLen;
             }
             else if (curLen < displayLen)
@@ -174,7 +174,7 @@ namespace usb_hid
                     // In fill mode one call repaints the emptied span with the single-column
                     // background fill and then syncs displayLen, so only one redraw happens per
                     // drop.
-                    CommonLcd.DisplayImg(BitmapHandle.SignleBarDataToFull(backData, length - curLen), posX + curLen, posY, length - curLen, height, 10);
+                    CommonLcd.DisplayImg(BitmapHandle.SingleBarDataToFull(backData, length - curLen), posX + curLen, posY, length - curLen, height, 10);
                     displayLen = curLen;
                 }
             }
