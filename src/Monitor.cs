@@ -58,7 +58,7 @@ namespace usb_hid
 
         public string[] tips { get; set; }
 
-        public int[] tipsSzie { get; set;}
+        public int[] tipsSize { get; set;}
 
         public Color[] tipsColor { get; set; }
 
@@ -85,8 +85,6 @@ namespace usb_hid
         /// </summary>
         public Monitor(ThemeConfig TConfig)
         {
-            // Assigns the property to itself, so themeType keeps its default of 0.
-            this.themeType = themeType;
             this.TConfig = TConfig;
             Monitor.Virtual_Num_2_Dic = new Dictionary<string, Bitmap>();
             if (Monitor.appConfig.deviceIndex == 0)
@@ -203,7 +201,7 @@ namespace usb_hid
         /// Rotation code is 0 for portrait and 2 for landscape, plus 1 when invertLcd is set,
         /// giving a value from 0 to 3.
         /// </summary>
-        public void SerRotation()
+        public void SetRotation()
         {
             if (Monitor.appConfig.mirrorMode)
                 this.Lcd.SetMirrorMode(1);
@@ -291,7 +289,7 @@ namespace usb_hid
                         Weather.FlashWeather();
                         lastWeatherTime = DateTime.Now;
                     }
-                    this.SerRotation();
+                    this.SetRotation();
                     // The 500 ms pause comes after rotation is sent and before brightness and the
                     // full image are sent.
                     await Task.Delay(500);
@@ -347,10 +345,10 @@ namespace usb_hid
                 }
                 catch (Exception ex)
                 {
-                    string t = ex.Message + " " + ex.Source + " "
+                    string detail = ex.Message + " " + ex.Source + " "
                         + ex.StackTrace + " " + ex.TargetSite;
                     this.start = false;
-                    MessageBox.Show("异常停止:" + t);
+                    MessageBox.Show("异常停止:" + detail);
                     return;
                 }
                 finally
@@ -487,11 +485,11 @@ namespace usb_hid
             if (this.sw == null || this.nic == null)
                 return;
             double ioDurationSecond = this.sw.Elapsed.TotalSeconds;
-            long brs = this.nic.GetIPv4Statistics().BytesReceived;
-            long bss = this.nic.GetIPv4Statistics().BytesSent;
+            long bytesReceived = this.nic.GetIPv4Statistics().BytesReceived;
+            long bytesSent = this.nic.GetIPv4Statistics().BytesSent;
             // Example: 5,242,880 bytes over 2 s gives 2,621,440 B/s, which is 2.5 MB/s.
-            double brDiffBytes = (brs - this.lastBr) / ioDurationSecond;
-            double bsDiffBytes = (bss - this.lastBs) / ioDurationSecond;
+            double brDiffBytes = (bytesReceived - this.lastBr) / ioDurationSecond;
+            double bsDiffBytes = (bytesSent - this.lastBs) / ioDurationSecond;
             this.BrMBs = brDiffBytes / 1024 / 1024;
             this.BsMBs = bsDiffBytes / 1024 / 1024;
             if (this.BrMBs < 0)
@@ -502,8 +500,8 @@ namespace usb_hid
                 this.BsMBs = 0;
             if (this.BsMBs > 0 && this.BsMBs < 0.1)
                 this.BsMBs = 0.1;
-            this.lastBr = brs;
-            this.lastBs = bss;
+            this.lastBr = bytesReceived;
+            this.lastBs = bytesSent;
             this.sw.Restart();
         }
 
@@ -601,9 +599,9 @@ namespace usb_hid
                         else if (itm.itemName == "HDDLoad")
                             itm.valueStr = ((int)this.DiskLoad).ToString().PadLeft(2, 'x');
                         else if (itm.itemName == "HDDTemp")
-                            itm.valueStr = ((int)(this.DiskTemp)).ToString().PadLeft(2, 'x');
+                            itm.valueStr = this.DiskTemp.ToString().PadLeft(2, 'x');
                         else if (itm.itemName == "VulomeLoad")
-                            itm.valueStr = ((int)this.Volume).ToString().PadLeft(2, 'x');
+                            itm.valueStr = this.Volume.ToString().PadLeft(2, 'x');
                         else if (itm.itemName == "Time")
                             itm.valueStr = DateTime.Now.ToString("HH:mm").PadLeft(4, '0');
                         else if (itm.itemName == "InternetUp")
