@@ -108,7 +108,7 @@ namespace usb_hid
             this.RunBtn.TabIndex = 20;
             this.RunBtn.Text = "运行";
             this.RunBtn.UseVisualStyleBackColor = true;
-            this.RunBtn.Click += new System.EventHandler(this.button8_Click);
+            this.RunBtn.Click += new System.EventHandler(this.RunBtn_Click);
             // 
             // button12
             // 
@@ -138,7 +138,7 @@ namespace usb_hid
             this.StopBtn.TabIndex = 39;
             this.StopBtn.Text = "停止";
             this.StopBtn.UseVisualStyleBackColor = true;
-            this.StopBtn.Click += new System.EventHandler(this.button15_Click);
+            this.StopBtn.Click += new System.EventHandler(this.StopBtn_Click);
             // 
             // button21
             // 
@@ -148,7 +148,7 @@ namespace usb_hid
             this.button21.TabIndex = 48;
             this.button21.Text = "旋转";
             this.button21.UseVisualStyleBackColor = true;
-            this.button21.Click += new System.EventHandler(this.button21_Click_1);
+            this.button21.Click += new System.EventHandler(this.button21_Click);
             // 
             // notifyIcon1
             // 
@@ -198,7 +198,7 @@ namespace usb_hid
             this.ThemeEditBtn.TabIndex = 51;
             this.ThemeEditBtn.Text = "主题编辑器";
             this.ThemeEditBtn.UseVisualStyleBackColor = true;
-            this.ThemeEditBtn.Click += new System.EventHandler(this.button3_Click);
+            this.ThemeEditBtn.Click += new System.EventHandler(this.ThemeEditBtn_Click);
             // 
             // button19
             // 
@@ -373,7 +373,7 @@ namespace usb_hid
             this.BackgroundSetting.TabIndex = 41;
             this.BackgroundSetting.Text = "设置背景图";
             this.BackgroundSetting.UseVisualStyleBackColor = true;
-            this.BackgroundSetting.Click += new System.EventHandler(this.button8_Click_1);
+            this.BackgroundSetting.Click += new System.EventHandler(this.BackgroundSetting_Click);
             // 
             // OpenColorBoard1
             // 
@@ -383,7 +383,7 @@ namespace usb_hid
             this.OpenColorBoard1.TabIndex = 42;
             this.OpenColorBoard1.Text = "打开颜色版";
             this.OpenColorBoard1.UseVisualStyleBackColor = true;
-            this.OpenColorBoard1.Click += new System.EventHandler(this.button21_Click);
+            this.OpenColorBoard1.Click += new System.EventHandler(this.OpenColorBoard1_Click);
             // 
             // OpenColorBoard2
             // 
@@ -475,7 +475,7 @@ namespace usb_hid
             this.EnableHBG.TabIndex = 58;
             this.EnableHBG.Text = "启用半透明文字背景";
             this.EnableHBG.UseVisualStyleBackColor = true;
-            this.EnableHBG.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.EnableHBG.CheckedChanged += new System.EventHandler(this.EnableHBG_CheckedChanged);
             // 
             // NormalSetting
             // 
@@ -485,7 +485,7 @@ namespace usb_hid
             this.NormalSetting.TabIndex = 70;
             this.NormalSetting.Text = "设置";
             this.NormalSetting.UseVisualStyleBackColor = true;
-            this.NormalSetting.Click += new System.EventHandler(this.button34_Click);
+            this.NormalSetting.Click += new System.EventHandler(this.NormalSetting_Click);
             // 
             // userDefineListBox
             // 
@@ -562,7 +562,7 @@ namespace usb_hid
             this.button8.TabIndex = 82;
             this.button8.Text = "保存UI图";
             this.button8.UseVisualStyleBackColor = true;
-            this.button8.Click += new System.EventHandler(this.button8_Click_2);
+            this.button8.Click += new System.EventHandler(this.button8_Click);
             // 
             // MiniRotation
             // 

@@ -337,8 +337,7 @@ namespace usb_hid
             List<TGroup> utilGroupList = TConfigCurrent.groupList.Where(x => x.groupName == "Util").ToList();
             if (utilGroupList.Count > 0)
             {
-                List<TItem> itemList = utilGroupList.First().itemList.Where(x => x.itemName.Contains("userDefine")).ToList();
-                return itemList;
+                return utilGroupList.First().itemList.Where(x => x.itemName.Contains("userDefine")).ToList();
             }
             return null;
         }
@@ -375,7 +374,7 @@ namespace usb_hid
 
 
             // The font-back option is offered only when the theme has that image and enables it;
-            // otherwise it is forced off. Changing Checked fires checkBox1_CheckedChanged, which
+            // otherwise it is forced off. Changing Checked fires EnableHBG_CheckedChanged, which
             // redraws the preview.
             if (TConfigCurrent.osdWithFontBack == null || !TConfigCurrent.enbaleOsdWithFontBack)
             {
@@ -421,8 +420,7 @@ namespace usb_hid
             TItem item = (TItem)userDefineListBox.SelectedItem;
             if (item != null)
             {
-                string value = tipsTextBox.Text;
-                item.valueStr = value;
+                item.valueStr = tipsTextBox.Text;
             }
         }
 
@@ -517,11 +515,11 @@ namespace usb_hid
                 //弧形图自动生成
                 if (TConfigCurrent.CheckNeedRereshArchData())
                 {
-                    TipsForm msgForm = new TipsForm(Util.GetXmlStr("StrGeneratingData"), false);
-                    msgForm.Show();
+                    TipsForm tipsForm = new TipsForm(Util.GetXmlStr("StrGeneratingData"), false);
+                    tipsForm.Show();
 
                     await m.Lcd.GenerateArchData(TConfigCurrent.archList);
-                    msgForm.Close();
+                    tipsForm.Close();
                     TConfigCurrent.needRereshArch = false;
                 }
                 Console.WriteLine("reset  statusBar");
@@ -967,7 +965,7 @@ namespace usb_hid
 
         /// <summary>
         /// Same layout as green_full without the Util row. The GPU and RAM rows and their bars move
-        /// down by O = 77 pixels, so GpuTemp sits at y 191 + 77 = 268. The CPU rows keep their
+        /// down by shiftY = 77 pixels, so GpuTemp sits at y 191 + 77 = 268. The CPU rows keep their
         /// places.
         /// </summary>
         void green_noutil()
@@ -980,12 +978,12 @@ namespace usb_hid
                 barFrontIndex = 0,
                 barBackIndex = 1,
             };
-            int O = 77;
+            int shiftY = 77;
             //显卡
             TGroup Gpu_group = new TGroup("Gpu");
-            Gpu_group.itemList.Add(new TItem("显卡温度", "GpuTemp", 2, 25, 191 + O, FontTypeList[0], 18, false, ""));
-            Gpu_group.itemList.Add(new TItem("显存占用", "GpuRam", 5, 113, 185 + O, FontTypeList[1], 11, false, ""));
-            Gpu_group.itemList.Add(new TItem("显卡使用率", "GpuLoad", 2, 189, 185 + O, FontTypeList[1], 11, false, ""));
+            Gpu_group.itemList.Add(new TItem("显卡温度", "GpuTemp", 2, 25, 191 + shiftY, FontTypeList[0], 18, false, ""));
+            Gpu_group.itemList.Add(new TItem("显存占用", "GpuRam", 5, 113, 185 + shiftY, FontTypeList[1], 11, false, ""));
+            Gpu_group.itemList.Add(new TItem("显卡使用率", "GpuLoad", 2, 189, 185 + shiftY, FontTypeList[1], 11, false, ""));
             TConfigSave.groupList.Add(Gpu_group);
 
             Gpu_group.itemList.Where(x => x.itemName == "GpuTemp").ToList()[0].fontType.color = System.Drawing.Color.FromArgb(255, 132, 153, 161);
@@ -1002,8 +1000,8 @@ namespace usb_hid
 
             //内存
             TGroup Ram_group = new TGroup("Ram");
-            Ram_group.itemList.Add(new TItem("已用内存", "RamValue", 5, 8, 125 + O, FontTypeList[1], 11, false, ""));
-            Ram_group.itemList.Add(new TItem("内存使用率", "RamLoad", 2, 84, 125 + O, FontTypeList[1], 11, false, ""));
+            Ram_group.itemList.Add(new TItem("已用内存", "RamValue", 5, 8, 125 + shiftY, FontTypeList[1], 11, false, ""));
+            Ram_group.itemList.Add(new TItem("内存使用率", "RamLoad", 2, 84, 125 + shiftY, FontTypeList[1], 11, false, ""));
             TConfigSave.groupList.Add(Ram_group);
 
             // An empty Util group is still added, so getUserDefineItem returns an empty list
@@ -1015,8 +1013,8 @@ namespace usb_hid
 
             //状态条
             TConfigSave.barList.Add(new StatuBar("CpuLoad", 110, 50, 120, true));
-            TConfigSave.barList.Add(new StatuBar("RamLoad", 7, 145 + O, 110, true));
-            TConfigSave.barList.Add(new StatuBar("GpuLoad", 112, 206 + O, 120, true));
+            TConfigSave.barList.Add(new StatuBar("RamLoad", 7, 145 + shiftY, 110, true));
+            TConfigSave.barList.Add(new StatuBar("GpuLoad", 112, 206 + shiftY, 120, true));
 
             TConfigSave.osdImg = new Bitmap(@"D:\ch554\osd_blank.png");
         }
@@ -1056,12 +1054,12 @@ namespace usb_hid
             m.Lcd.Clear(103);
         }
 
-        private async void button8_Click(object sender, EventArgs e)
+        private async void RunBtn_Click(object sender, EventArgs e)
         {
             await SaveThemeToFlashAndStart();
         }
 
-        private void button15_Click(object sender, EventArgs e)
+        private void StopBtn_Click(object sender, EventArgs e)
         {
             m.start = false;
             StopBtn.Enabled = false;
@@ -1075,7 +1073,7 @@ namespace usb_hid
         /// is copied and the loaded Bitmap disposed, so the file is not held open. A file that
         /// is not an image throws in the Bitmap constructor and shows the format message.
         /// </summary>
-        private void button8_Click_1(object sender, EventArgs e)
+        private void BackgroundSetting_Click(object sender, EventArgs e)
         {
 
             try
@@ -1107,7 +1105,7 @@ namespace usb_hid
         /// Custom colours in the dialog are kept in appConfig and saved at once. Cancel drops the
         /// list back to index 0, the first bar image.
         /// </summary>
-        private void button21_Click(object sender, EventArgs e)
+        private void OpenColorBoard1_Click(object sender, EventArgs e)
         {
             ColorDialog colorDialog = new ColorDialog();
             colorDialog.CustomColors = Monitor.appConfig.customColor;
@@ -1233,7 +1231,7 @@ namespace usb_hid
 
         }
 
-        private void button21_Click_1(object sender, EventArgs e)
+        private void button21_Click(object sender, EventArgs e)
         {
 
             GetNumDataVertical("8");
@@ -1460,7 +1458,7 @@ namespace usb_hid
             }
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void ThemeEditBtn_Click(object sender, EventArgs e)
         {
             ThemeEditForm t = new ThemeEditForm();
             t.Show();
@@ -1563,7 +1561,7 @@ namespace usb_hid
             return posData.ToArray();
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void EnableHBG_CheckedChanged(object sender, EventArgs e)
         {
             if(m!=null&m.Lcd!=null && m.Lcd.Num_2_Dic != null)
             m.Lcd.Num_2_Dic.Clear();
@@ -1576,7 +1574,7 @@ namespace usb_hid
             m.WakeUp();
         }
 
-        private void button34_Click(object sender, EventArgs e)
+        private void NormalSetting_Click(object sender, EventArgs e)
         {
             SettingForm s = new SettingForm();
             s.Show();
@@ -1626,13 +1624,13 @@ namespace usb_hid
         {
 
             System.Management.ManagementObjectSearcher query = new System.Management.ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive");
-            String model = null;
+            String systemName = null;
             foreach (System.Management.ManagementObject disk in query.Get())
             {
-                model = disk["SystemName"].ToString().Trim();
+                systemName = disk["SystemName"].ToString().Trim();
                 break;
             }
-            Console.WriteLine(model);
+            Console.WriteLine(systemName);
            
 
         }
@@ -1669,9 +1667,9 @@ namespace usb_hid
         {
         
 
-            string rrr = (string)FileHelper.ReadInfo(Application.StartupPath+"\\report.data");
-            byte[] rr = Convert.FromBase64String(rrr);
-            Dictionary<string, string> reportList = (Dictionary<string, string>)FileHelper.ChangeByteToObject(rr);
+            string reportText = (string)FileHelper.ReadInfo(Application.StartupPath+"\\report.data");
+            byte[] reportBytes = Convert.FromBase64String(reportText);
+            Dictionary<string, string> reportList = (Dictionary<string, string>)FileHelper.ChangeByteToObject(reportBytes);
 
             foreach (KeyValuePair<string, string> kvp in reportList)
                 Console.WriteLine(kvp.Key + "  " + kvp.Value);
@@ -1724,18 +1722,18 @@ namespace usb_hid
                         {
                             try
                             {
-                                ThemeConfig standardTheme = ThemeConfig.ReadConfig(s);
-                                standardTheme.name = Path.GetFileNameWithoutExtension(s);
-                                if (standardTheme.archList==null)
+                                ThemeConfig theme = ThemeConfig.ReadConfig(s);
+                                theme.name = Path.GetFileNameWithoutExtension(s);
+                                if (theme.archList==null)
                                 {
-                                    standardTheme.archList = new List<ArchBar>();
-                                    standardTheme.groupList.Add(new TGroup("弧形状态条"));
+                                    theme.archList = new List<ArchBar>();
+                                    theme.groupList.Add(new TGroup("弧形状态条"));
                                 }
 
                                     foreach (ArchBar item in standTheme.archList)
                                 {
-                                    if (standardTheme.archList.Where(x => x.itemName == item.itemName).Count()==0)
-                                        standardTheme.archList.Add(item);
+                                    if (theme.archList.Where(x => x.itemName == item.itemName).Count()==0)
+                                        theme.archList.Add(item);
                                 }
 
                                 // Standard items are disabled and moved to 0,0 before copying, so
@@ -1749,11 +1747,11 @@ namespace usb_hid
                                         item.posX = 0;
                                         item.posY = 0;
                                     }
-                                    if (standardTheme.groupList.Where(x => x.groupName == standGroup.groupName).Count() == 0)
-                                        standardTheme.groupList.Add(standGroup);
+                                    if (theme.groupList.Where(x => x.groupName == standGroup.groupName).Count() == 0)
+                                        theme.groupList.Add(standGroup);
                                     else
                                     {
-                                        TGroup group = standardTheme.groupList.Where(x => x.groupName == standGroup.groupName).First();
+                                        TGroup group = theme.groupList.Where(x => x.groupName == standGroup.groupName).First();
                                         //遍历每个标准组的每个itemname
                                         foreach(TItem standItem in standGroup.itemList)
                                         {
@@ -1762,7 +1760,7 @@ namespace usb_hid
                                         }
                                     }
                                 }
-                                standardTheme.SaveConfig(Monitor.configPath + standardTheme.name + ".data");
+                                theme.SaveConfig(Monitor.configPath + theme.name + ".data");
 
                             }
                             catch (Exception ex)
@@ -1777,7 +1775,7 @@ namespace usb_hid
             
         }
 
-        private void button8_Click_2(object sender, EventArgs e)
+        private void button8_Click(object sender, EventArgs e)
         {
             m.TConfig.osdImg.Save(@"C:\osd.png");
         }

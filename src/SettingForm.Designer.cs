@@ -103,7 +103,7 @@ namespace usb_hid
             this.SaveBtn.TabIndex = 2;
             this.SaveBtn.Text = "保存";
             this.SaveBtn.UseVisualStyleBackColor = true;
-            this.SaveBtn.Click += new System.EventHandler(this.button1_Click);
+            this.SaveBtn.Click += new System.EventHandler(this.SaveBtn_Click);
             // 
             // CitySelectBox
             // 
@@ -138,7 +138,7 @@ namespace usb_hid
             this.SearchBtn.TabIndex = 6;
             this.SearchBtn.Text = "搜索";
             this.SearchBtn.UseVisualStyleBackColor = true;
-            this.SearchBtn.Click += new System.EventHandler(this.button2_Click);
+            this.SearchBtn.Click += new System.EventHandler(this.SearchBtn_Click);
             // 
             // SelectCity
             // 
@@ -168,7 +168,7 @@ namespace usb_hid
             this.DisableUpdate.TabIndex = 9;
             this.DisableUpdate.Text = "禁止更新软件";
             this.DisableUpdate.UseVisualStyleBackColor = true;
-            this.DisableUpdate.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.DisableUpdate.CheckedChanged += new System.EventHandler(this.DisableUpdate_CheckedChanged);
             // 
             // AutoStartCheckBox
             // 
@@ -220,7 +220,7 @@ namespace usb_hid
             this.ReportBtn.TabIndex = 16;
             this.ReportBtn.Text = "生成报告";
             this.ReportBtn.UseVisualStyleBackColor = true;
-            this.ReportBtn.Click += new System.EventHandler(this.button1_Click_1);
+            this.ReportBtn.Click += new System.EventHandler(this.ReportBtn_Click);
             // 
             // MemSensorLable
             // 

@@ -15,7 +15,7 @@ namespace usb_hid
         /// <summary>
         /// Maps each city name from the last search to its weather code.
         /// </summary>
-        Dictionary<string, string> dic;
+        Dictionary<string, string> cityCodes;
         public SettingForm()
         {
             InitializeComponent();
@@ -151,7 +151,7 @@ namespace usb_hid
         }
 
         //保存设置按钮触发的事件
-        private void button1_Click(object sender, EventArgs e)
+        private void SaveBtn_Click(object sender, EventArgs e)
         {
             // This needs a selected network card. SelectedItem is null when no card exists.
             Monitor.appConfig.netcardName = NetCardListBox.SelectedItem.ToString();
@@ -172,17 +172,17 @@ namespace usb_hid
         }
 
         //搜索按钮触发的事件
-        private async void button2_Click(object sender, EventArgs e)
+        private async void SearchBtn_Click(object sender, EventArgs e)
         {
             try
             {
                 string keyWord = CityInputBox.Text;
 
-                // If the search throws, dic and the city list keep their previous contents.
-                this.dic = await Weather.SearchCity(keyWord);
+                // If the search throws, cityCodes and the city list keep their previous contents.
+                this.cityCodes = await Weather.SearchCity(keyWord);
 
                 this.CitySelectBox.Items.Clear();
-                foreach (KeyValuePair<string, string> item in dic)
+                foreach (KeyValuePair<string, string> item in cityCodes)
                     this.CitySelectBox.Items.Add(item.Key);
                 if (this.CitySelectBox.Items.Count > 0)
                     this.CitySelectBox.SelectedIndex = 0;
@@ -197,11 +197,12 @@ namespace usb_hid
         //城市选择框返回城市编码
         private void CitySelectBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // dic stays null until a search succeeds, so selections made before then are ignored.
-            if (this.dic != null)
+            // cityCodes stays null until a search succeeds, so selections made before then are
+            // ignored.
+            if (this.cityCodes != null)
             {
                 string cityName = this.CitySelectBox.SelectedItem.ToString();
-                string cityCode = dic[cityName];
+                string cityCode = cityCodes[cityName];
 
                 // The city is not saved here. It is written by the next SaveAppConfig call.
                 Monitor.appConfig.CityWeatherCode = cityCode;
@@ -215,7 +216,7 @@ namespace usb_hid
 
         }
 
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void DisableUpdate_CheckedChanged(object sender, EventArgs e)
         {
             Monitor.appConfig.noUpdate = DisableUpdate.Checked;
             Monitor.SaveAppConfig();
@@ -269,7 +270,7 @@ namespace usb_hid
 
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void ReportBtn_Click(object sender, EventArgs e)
         {
             WeaHelper.ExportReport();
         }
