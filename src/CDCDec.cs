@@ -7,7 +7,7 @@ namespace usb_hid
 {
     class CDCDec
     {
-        private static object ojb = new object();
+        private static object sendLock = new object();
         public string devName;
         public string pnpName;
         public static byte[] totalData;
@@ -58,7 +58,7 @@ namespace usb_hid
         /// <param name="data"></param>
         public void SendData(byte[] data,bool delay = false)
         {
-            lock (ojb)
+            lock (sendLock)
             {
                 serialport.Write(data, 0, data.Length);
             }

@@ -18,8 +18,7 @@ namespace usb_hid
                 BinaryFormatter bf = new BinaryFormatter();
                 MemoryStream ms = new MemoryStream();
                 bf.Serialize(ms, obj);
-                byte[] bufByte = ms.ToArray();
-                return bufByte;
+                return ms.ToArray();
             }
             catch (Exception e)
             {
@@ -40,8 +39,7 @@ namespace usb_hid
                 using (MemoryStream ms = new MemoryStream(buffer, 0, buffer.Length, true, true))
                 {
                     ms.Position = 0;//设置当前流中的位置。  
-                    object outobj = bf.Deserialize(ms);//把流转换成对象  
-                    return outobj;
+                    return bf.Deserialize(ms);//把流转换成对象  
                 }
             }
             catch (Exception e)

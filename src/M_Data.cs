@@ -75,7 +75,7 @@ namespace usb_hid
         public M_Data(string DataName) {
             DataQueue = new Queue<string>();
             this.DataName = DataName;
-            DisplayName = Util.GetXmlStr("T_DataType_" + DataName);;
+            DisplayName = Util.GetXmlStr("T_DataType_" + DataName);
             Value = "00";
             ShowUnit = true;
 

@@ -128,9 +128,7 @@ namespace usb_hid
 
         public static ThemeConfig ReadConfig(string path)
         {
-            ThemeConfig config = (ThemeConfig)FileHelper.ReadInfo(path);
-
-            return config;
+            return (ThemeConfig)FileHelper.ReadInfo(path);
         }
 
 

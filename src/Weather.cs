@@ -29,7 +29,7 @@ namespace usb_hid
 
         public static async Task<Dictionary<string, string>> SearchCity(string KeyWord)
         {
-            Dictionary<string, string> dic = new Dictionary<string, string>();
+            Dictionary<string, string> cityCodes = new Dictionary<string, string>();
             var html = await WebCommunicator.GetHtmlAsync(SearchCityUrl + KeyWord + key + Util.GetXmlStr("StrWeatherApiLan"));
             Console.WriteLine(html);
 
@@ -54,9 +54,9 @@ namespace usb_hid
                 last = a;
                 Console.WriteLine(area + " " + code);
                 // Only the first code for a repeated area name is kept.
-                if (!dic.ContainsKey(area)) dic.Add(area, code);
+                if (!cityCodes.ContainsKey(area)) cityCodes.Add(area, code);
             }
-            return dic;
+            return cityCodes;
         }
 
         public static async Task<string> GetWeather()
