@@ -26,22 +26,22 @@ namespace usb_hid
         /// </summary>
         public string[] GetDeviceList()
         {
-            string[] resArr = new string[] { };
-            string[] resArr2 = new string[] { };
+            string[] portNames = new string[] { };
+            string[] pnpIds = new string[] { };
             using (var searcher = new ManagementObjectSearcher("select * from Win32_SerialPort"))
             {
                 try
                 {
-                    resArr = searcher.Get().Cast<ManagementObject>().Where(entity => ((string)entity["PNPDeviceID"]).Contains(devName)).Select(entity => entity["DeviceID"] as string).ToArray();
-                    resArr2 = searcher.Get().Cast<ManagementObject>().Where(entity => ((string)entity["PNPDeviceID"]).Contains(devName)).Select(entity => entity["PNPDeviceID"] as string).ToArray();
-                    if (resArr2 != null && resArr2.Count() > 0)
-                        this.pnpName = resArr2[0];
+                    portNames = searcher.Get().Cast<ManagementObject>().Where(entity => ((string)entity["PNPDeviceID"]).Contains(devName)).Select(entity => entity["DeviceID"] as string).ToArray();
+                    pnpIds = searcher.Get().Cast<ManagementObject>().Where(entity => ((string)entity["PNPDeviceID"]).Contains(devName)).Select(entity => entity["PNPDeviceID"] as string).ToArray();
+                    if (pnpIds != null && pnpIds.Count() > 0)
+                        this.pnpName = pnpIds[0];
                     Console.WriteLine(this.pnpName);
                     if (this.pnpName.Contains("CHS")&&Util.lan==1)
                     {
                         throw new Exception(Util.GetXmlStr("StrRomLimit"));
                     }
-                    return resArr;
+                    return portNames;
                 }
                 catch (Exception E)
                 {

@@ -57,12 +57,12 @@ namespace usb_hid
         {
             if (!File.Exists(file))
                 return null;
-            FileStream fs2 = new FileStream(file, FileMode.Open);
-            BinaryReader br = new BinaryReader(fs2);
-            byte[] buf2 = br.ReadBytes((int)fs2.Length);
+            FileStream fs = new FileStream(file, FileMode.Open);
+            BinaryReader br = new BinaryReader(fs);
+            byte[] buffer = br.ReadBytes((int)fs.Length);
             br.Close();
-            fs2.Close();
-            return ChangeByteToObject(buf2);
+            fs.Close();
+            return ChangeByteToObject(buffer);
         }
         /// <summary>
         /// 将已有的操作结构转为二进制数据并保存在本地文件;

@@ -35,7 +35,7 @@ namespace usb_hid
 
             int p = 0;
             int last = 0;
-            int a = 0;
+            int comma = 0;
             string area = "";
             string code = "";
             while (true)
@@ -44,14 +44,14 @@ namespace usb_hid
                 // next Substring throws, which this method does not catch.
                 p = html.IndexOf("name", last);
                 if (p < 0) break;
-                a = html.IndexOf(",", p);
+                comma = html.IndexOf(",", p);
                 // The offsets skip the key, its closing quote and the colon and opening quote, and
                 // drop the value's closing quote, so this assumes no spaces around the colon.
-                area = html.Substring(p + 7, a - p - 8);
-                p = html.IndexOf("id", a);
-                a = html.IndexOf(",", p);
-                code = html.Substring(p + 5, a - p - 6);
-                last = a;
+                area = html.Substring(p + 7, comma - p - 8);
+                p = html.IndexOf("id", comma);
+                comma = html.IndexOf(",", p);
+                code = html.Substring(p + 5, comma - p - 6);
+                last = comma;
                 Console.WriteLine(area + " " + code);
                 // Only the first code for a repeated area name is kept.
                 if (!cityCodes.ContainsKey(area)) cityCodes.Add(area, code);
@@ -64,7 +64,7 @@ namespace usb_hid
             try
             {
                 int p = 0;
-                int a = 0;
+                int comma = 0;
                 string text = "";
                 string temp = "";
                 string windDir = "";
@@ -77,27 +77,27 @@ namespace usb_hid
                 // Each field is searched from the end of the previous one, so the reply must list
                 // temp, text, windDir and windScale in that order. A failed request returns an
                 // empty string, which finds nothing here.
-                p = html.IndexOf("temp", a);
+                p = html.IndexOf("temp", comma);
                 if (p < 0) return "";
-                a = html.IndexOf(",", p);
-                temp = html.Substring(p + 7, a - p - 8);
+                comma = html.IndexOf(",", p);
+                temp = html.Substring(p + 7, comma - p - 8);
 
-                p = html.IndexOf("text", a);
+                p = html.IndexOf("text", comma);
                 if (p < 0) return "";
-                a = html.IndexOf(",", p);
-                text = html.Substring(p + 7, a - p - 8);
+                comma = html.IndexOf(",", p);
+                text = html.Substring(p + 7, comma - p - 8);
 
-                p = html.IndexOf("windDir", a);
+                p = html.IndexOf("windDir", comma);
                 if (p < 0) return "";
-                a = html.IndexOf(",", p);
+                comma = html.IndexOf(",", p);
                 // The offsets are 3 more than for "temp" because the key "windDir" is 3 characters
                 // longer.
-                windDir = html.Substring(p + 10, a - p - 11);
+                windDir = html.Substring(p + 10, comma - p - 11);
 
-                p = html.IndexOf("windScale", a);
+                p = html.IndexOf("windScale", comma);
                 if (p < 0) return "";
-                a = html.IndexOf(",", p);
-                windScale = html.Substring(p + 12, a - p - 13);
+                comma = html.IndexOf(",", p);
+                windScale = html.Substring(p + 12, comma - p - 13);
 
                 // Only in language 0, conditions longer than three characters are mapped to a
                 // short label. Checks run from most specific to least, so a rainstorm text matches
